@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ItemCounter : MonoBehaviour {
+
+    [SerializeField] private List<UIToggle> toggles;
+
+	void Start () {
+	    
+	}
+	
+	void Update () {
+	    
+	}
+
+    /// <summary>
+    /// Turns off whichever toggle is active in group 0; when none is active, temp is null and
+    /// setting value throws.
+    /// </summary>
+    public void CurrentItemIndicator()
+    {
+        UIToggle temp;
+        temp = UIToggle.GetActiveToggle(0);
+        temp.value = false;
+    }
+}

@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using Pathfinding.Serialization.JsonFx;
+using UnityEngine;
+using MadLevelManager;
+using SharedControllers;
+using CreativeSpore.SuperTilemapEditor;
+using EasyEditor;
+using DarkTonic.CoreGameKit;
+using UnityStandardAssets.ImageEffects;
+
+[System.Serializable]
+public class LevelConfig : ScriptableObject
+{
+    [Inspector(group = "Shooting Stage Settings", rendererType = "InlineClassRenderer")]
+    public ShootingStageSettings shootingSettings;
+
+    public List<RunConfig> runs;
+
+    public RunConfig background;
+
+    public bool isExported;
+
+    [Inspector(group = "Boss Stage Settings", rendererType = "InlineClassRenderer")]
+    public BossStageSettings bossSettings;
+
+    [Inspector(rendererType = "SerializedFieldRenderer")]
+	public Transform bossPrefab;
+
+    [Inspector(group = "Export Options")]
+    public void ExportShooting()
+    {
+        Debug.Log("export");
+    }
+
+    /// <summary>
+    /// Setups the pooling.
+    /// </summary>
+    protected void SetupPooling()
+    {
+        // assignedMainPrefabs stops a sector prefab used in several runs from being pooled twice.
+        // assignedPrefabs does the same for path prefabs across all sectors.
+        List<Transform> assignedPrefabs = new List<Transform>();
+        List<Transform> assignedMainPrefabs = new List<Transform>();
+
+        foreach (SectorRun run in Scroller.Instance.runs)
+        {
+            foreach (Transform prefab in run.sectorPrefabs)
+            {
+                if (assignedMainPrefabs.Contains(prefab))
+                {
+                    continue;
+                }
+
+                List<PoolBossItem> poolItems = PoolBoss.Instance.poolItems;
+                PoolBossItem pbi = new PoolBossItem();
+
+                // Each prefab preloads one instance and may grow beyond that, up to a hard limit
+                // of 5.
+                pbi.instancesToPreload = 1;
+                pbi.isExpanded = true;
+                pbi.allowInstantiateMore = true;
+                pbi.logMessages = false;
+                pbi.prefabTransform = prefab;
+                pbi.itemHardLimit = 5;
+                pbi.categoryName = "sectors";
+
+                poolItems.Add(pbi);
+                assignedMainPrefabs.Add(prefab);
+
+                // Setup paths
+                WaveTriggeredSpawnerListener[] wtsList = prefab.GetComponentsInChildren<WaveTriggeredSpawnerListener>();
+                foreach (WaveTriggeredSpawnerListener wts in wtsList)
+                {
+                    if (assignedPrefabs.Contains(wts.pathPrefab))
+                    {
+                        continue;
+                    }
+
+                    // This is the same pool list as poolItems, with these entries filed under the
+                    // paths category.
+                    List<PoolBossItem> poolItems2 = PoolBoss.Instance.poolItems;
+                    PoolBossItem pbi2 = new PoolBossItem();
+
+                    pbi2.instancesToPreload = 1;
+                    pbi2.isExpanded = true;
+                    pbi2.allowInstantiateMore = true;
+                    pbi2.logMessages = false;
+                    pbi2.prefabTransform = wts.pathPrefab;
+                    pbi2.itemHardLimit = 5;
+                    pbi2.categoryName = "paths";
+
+                    poolItems2.Add(pbi2);
+                    assignedPrefabs.Add(wts.pathPrefab);
+                }
+            }
+        }
+    }
+
+    [Inspector]
+    public void ExportBoss()
+    {
+        Debug.Log("export");
+    }
+
+    [Inspector]
+    public void Export()
+    {
+        ExportShooting();
+        ExportBoss();
+    }
+
+    /// <summary>
+    /// Creates the run.
+    /// </summary>
+    /// <param name="index">Index.</param>
+    /// <param name="run">Run.</param>
+    protected void CreateRun(int index, SectorRun run)
+    {
+        // index must be valid in runs, and every SectorConfig needs a prefab or the loop throws.
+        // Sectors are added in list order.
+        List<SectorConfig> sectors = runs[index].sectors;
+
+        Debug.Log("sectors: " + sectors.Count);
+
+        foreach (SectorConfig config in sectors)
+        {
+            run.AddSector(config.prefab.transform);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+using NodeCanvas.Tasks.Actions;
+using AnimationOrTween;
+using DG.Tweening;
+
+namespace NodeCanvas.Tasks.MechaFighter
+{
+	[Category("Cinematic")]
+	[Icon("SWS", true)]
+	public class ShowCinematic : ActionTask
+    {
+        public BBParameter<GameObject> cinematic;
+
+        protected override void OnExecute()
+        {
+            // cinematic must hold an object. The action completes in the same frame.
+            cinematic.value.SetActive(true);
+
+            EndAction(true);
+        }
+	}
+}

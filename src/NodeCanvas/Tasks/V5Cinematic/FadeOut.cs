@@ -1,0 +1,20 @@
+using UnityEngine;
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+using Com.LuisPedroFonseca.ProCamera2D;
+
+namespace NodeCanvas.Tasks.V5Cinematic
+{
+	/// <summary>
+	/// Starts the camera exit transition and ends without waiting for it to finish.
+	/// </summary>
+	[Category("V5Cinematic")]
+	public class FadeOut : ActionTask<Transform>
+    {
+        protected override void OnExecute()
+        {
+            ProCamera2DTransitionsFX.Instance.TransitionExit();
+            EndAction();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using DarkTonic.CoreGameKit;
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class RunTimePoolDemo : MonoBehaviour
+{
+    [SerializeField]
+    private Transform prefab;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Also runs in edit mode, so each enable adds another pool entry for the prefab.
+    /// </summary>
+    void OnEnable()
+    {
+        var itemList = PoolBoss.Instance.poolItems;
+
+        var newPoolItem = new PoolBossItem();
+
+        newPoolItem.instancesToPreload = 5;
+        newPoolItem.isExpanded = true;
+        newPoolItem.allowInstantiateMore = true;
+        newPoolItem.logMessages = false;
+        newPoolItem.prefabTransform = this.prefab;
+        newPoolItem.itemHardLimit = 100;
+        // Needs at least two pool categories; index 1 is the second.
+        newPoolItem.categoryName = PoolBoss.Instance._categories[1].CatName;
+
+        itemList.Add(newPoolItem);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
