@@ -5,9 +5,7 @@ using Elnovex;
 using MadLevelManager;
 using UnityEngine;
 using Pathfinding.Serialization.JsonFx;
-using UnityEngine.UI;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 using DarkTonic.MasterAudio;
 using DarkTonic.CoreGameKit;
 

@@ -101,7 +101,7 @@ public class DataDemo : MonoBehaviour
     [Inspector]
     public void Buy()
     {
-        InventoryData.Bought("magnum1", "steve");
+        InventoryData.Bought("magnum1", "Steve");
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ public class DataDemo : MonoBehaviour
     [Inspector]
     public void Equip()
     {
-        InventoryData.Equip("magnum1", true, "steve");
+        InventoryData.Equip("magnum1", true, "Steve");
     }
 
     /// <summary>

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using DG.Tweening;
-using Pelviria;
-using Collections;
 using NodeCanvas.StateMachines;
 using DarkTonic.CoreGameKit;
 

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using Pathfinding.Serialization.JsonFx;
 using UnityEngine;
 using MadLevelManager;
-using SharedControllers;
-using CreativeSpore.SuperTilemapEditor;
 using EasyEditor;
 using DarkTonic.CoreGameKit;
-using UnityStandardAssets.ImageEffects;
 
 [System.Serializable]
 public class LevelConfig : ScriptableObject

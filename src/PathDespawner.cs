@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathologicalGames;
-using PathBased;
 using System;
 
 public class PathDespawner : MonoBehaviour {

@@ -146,7 +146,7 @@ public class PlayerData
     {
         get
         {
-            return 2123456789;
+            return coins == -1 ? (coins = PlayerPrefs.GetInt("Coins")) : coins;
 		}
 		set
 		{
@@ -169,7 +169,7 @@ public class PlayerData
     {
         get
         {
-            return 2123456789;
+            return gems == -1 ? (gems = PlayerPrefs.GetInt("Gems")) : gems;
 		}
 		set
 		{
@@ -196,7 +196,7 @@ public class PlayerData
     {
         get
         {
-            return 2123456789;
+            return highscore == -1 ? (highscore = PlayerPrefs.GetInt("HighScore")) : highscore;
         }
         set
         {

@@ -1,8 +1,5 @@
 using UnityEngine;
-using UnityEngine.UI;
 using DG.Tweening;
-using Pelviria;
-using Collections;
 using NodeCanvas.StateMachines;
 using DarkTonic.CoreGameKit;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Elnovex;
 using System.Collections.Generic;
-using BestHTTP;
 
 using EasyEditor;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BestHTTP;
 using System.Collections.Generic;
 using Elnovex;
 

@@ -31,7 +31,7 @@ public class PopupSampler : MonoBehaviour
     {
         // Shows only a text notification with a hide time of 2; no callback is passed, so nothing
         // reports back.
-        PopupCore.instance.ShowInstructionNotification("Rescue the team!", hideTime: 2);
+        PopupCore.instance.ShowInstructionNotification("Rescue the team!", duration: 2);
     }
 
     [EasyEditor.Inspector]

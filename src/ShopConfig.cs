@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CreativeSpore.SuperTilemapEditor;
 using UnityEngine;
 
 /// <summary>

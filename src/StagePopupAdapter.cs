@@ -51,7 +51,7 @@ public class StagePopupAdapter : MonoBehaviour
     /// </summary>
     public void ShowDeathPopup()
     {
-        AnalyticsData.LevelComplete(name: MadLevelManager.MadLevel.currentLevelName, score: 0);
+        AnalyticsData.LevelComplete(levelId: MadLevelManager.MadLevel.currentLevelName, coinsCollected: 0);
         PopupCore.instance.ShowContinuePopup(OnDeathButtonCallback);
         if (SceneManager.GetActiveScene().name.Contains("Shooting"))
         {
@@ -67,7 +67,7 @@ public class StagePopupAdapter : MonoBehaviour
 
     public void ShowResultsPopup()
     {
-        AnalyticsData.LevelComplete(name: MadLevelManager.MadLevel.currentLevelName, score: 0);
+        AnalyticsData.LevelComplete(levelId: MadLevelManager.MadLevel.currentLevelName, coinsCollected: 0);
         PopupCore.instance.ShowResultsPopup(OnGameFinishedCallback);
         MasterAudio.FireCustomEvent("MissionSuccess", transform.position, true);
         StartCoroutine("OnMissionSuccessEnd");

@@ -6,7 +6,6 @@ using Elnovex;
 using EasyEditor;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using UnityEngine.UI;
 
 [System.Serializable]
 public class Boss

@@ -840,7 +840,7 @@ namespace Elnovex
             popup.GetComponent<DOTweenAnimation>().DOPlayById("enter");
         }
 
-        public void MysteryBoxPlayAnim(string methodName, float timeDelay)
+        public void MysteryBoxPlayAnim(string methodName, float timeDelay = 0f)
         {
             // Forwards by method name, so methodName must match a method on GoodPopupMysteryBox,
             // such as PlayOpenAnim.

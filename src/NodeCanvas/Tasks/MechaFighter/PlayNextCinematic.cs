@@ -1,8 +1,6 @@
 using UnityEngine;
 using NodeCanvas.Framework;
 using ParadoxNotion.Design;
-using NodeCanvas.Tasks.Actions;
-using AnimationOrTween;
 using DG.Tweening;
 
 namespace NodeCanvas.Tasks.MechaFighter

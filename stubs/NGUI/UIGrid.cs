@@ -1,0 +1,29 @@
+// Stand-in for NGUI's UIGrid: Reposition lays the active children out in cells, left to right, maxPerLine to a row.
+using UnityEngine;
+
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public int maxPerLine;
+
+    public void Reposition()
+    {
+        int x = 0;
+        int y = 0;
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Transform child = transform.GetChild(i);
+            if (!child.gameObject.activeSelf)
+            {
+                continue;
+            }
+            child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, child.localPosition.z);
+            if (++x >= maxPerLine && maxPerLine > 0)
+            {
+                x = 0;
+                ++y;
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+public class MapAreaTests : GameTest
+{
+    [Fact]
+    public void OpenAreaGrowsTheInfoDisplayToTheScreenCentreAndHideShrinksItBack()
+    {
+        Screen.width = 1080;
+        Screen.height = 1920;
+        var camera = new GameObject("UICamera").AddComponent<Camera>();
+        var blocker = new GameObject("Blocker");
+        var info = new GameObject("Info").AddComponent<InfoDisplay>();
+        info.blocker = blocker;
+        var area = new GameObject("Area").AddComponent<Lantevia.Area>();
+        area.transform.position = new Vector3(3, -2, 0);
+        var map = new GameObject("Map").AddComponent<MapController>();
+        map.uiCam = camera;
+        map.infoObject = info;
+        map.blocker = blocker;
+        Host.Frame();
+        Assert.Equal(1000f, blocker.transform.localPosition.y);
+
+        map.OpenArea(area);
+        Assert.Equal(0f, blocker.transform.localPosition.y);
+        Host.Seconds(1f);
+        Assert.InRange(info.transform.localScale.x, 0.4f, 0.6f);
+        Host.Seconds(1.1f);
+        Assert.Equal(camera.ScreenToWorldPoint(new Vector3(540, 960, 0)), info.transform.position);
+        Assert.Equal(Vector3.one, info.transform.localScale);
+
+        info.Hide();
+        Host.Seconds(1.1f);
+        Assert.Equal(area.transform.position, info.transform.position);
+        Assert.Equal(1000f, blocker.transform.localPosition.y);
+    }
+}
