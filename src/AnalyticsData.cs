@@ -72,7 +72,7 @@ public class AnalyticsData : MonoBehaviour
     {
 
         Instance().activeSectors = new List<string>();
-        Instance().initCoinsVal = PlayerData.coins;
+        Instance().initCoinsVal = PlayerData.Coins;
     }
 
     public void AddSector(string newSector)
@@ -123,7 +123,7 @@ public class AnalyticsData : MonoBehaviour
 
     public static void LevelComplete(string levelId, int coinsCollected)
     {
-        Instance().sceneCompleteCoinsVal = PlayerData.coins;
+        Instance().sceneCompleteCoinsVal = PlayerData.Coins;
 
         // Reward is coins now minus the baseline, e.g. 150 - 120 reports 30.
         int totalCoinsRewarded = Instance().sceneCompleteCoinsVal - Instance().initCoinsVal;

@@ -225,8 +225,6 @@ public class BackendController : MonoBehaviour {
 				}
 			}
 		}
-
-		StopCoroutine("SetJSPParams");
 	}
 
 	void ErrorCallBack(string errorString)
@@ -365,7 +363,6 @@ public class BackendController : MonoBehaviour {
 			                     string.Empty,
 			                     string.Empty);
 		Serialize(subsDataParams, null);
-		PopupCore.instance.HidePopup();
 		GoodPopupManager.instance.ShowLoadingPopup();
 	}
 
@@ -433,6 +430,7 @@ public class BackendController : MonoBehaviour {
 			{
 				backState = BackEndCheckState.RETAKE_CONTROL;
 
+				GoodPopupManager.instance.HideInput();
 				GoodPopupManager.instance.HideLoadingPopup();
 				PopupCore.instance.ShowGeneric1ButtonPopup("Multiple Login", 
 			                                           "PRESS OKAY BUTTON TO RETAKE CONTROL.", 

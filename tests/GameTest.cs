@@ -12,6 +12,7 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         PlayerPrefs.Folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
         PlayerData.coins = PlayerData.gems = PlayerData.highscore = -1;
+        InventoryData.inventoryGroups = null;
     }
 
     public void Dispose()

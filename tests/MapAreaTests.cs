@@ -28,6 +28,8 @@ public class MapAreaTests : GameTest
         Host.Seconds(1.1f);
         Assert.Equal(camera.ScreenToWorldPoint(new Vector3(540, 960, 0)), info.transform.position);
         Assert.Equal(Vector3.one, info.transform.localScale);
+        map.CloseArea();
+        Assert.Equal(1000f, blocker.transform.localPosition.y);
 
         info.Hide();
         Host.Seconds(1.1f);

@@ -531,6 +531,8 @@ namespace Elnovex
             // The "input-popup" prefab must carry a GoodPopupInput, otherwise the cast gives null
             // and the next line throws.
             GoodPopupInput inputPopup = popup as GoodPopupInput;
+            // InputSubmitted reads the typed text from currentInput, and HideInput closes it.
+            currentInput = inputPopup;
 
             AddInput(inputPopup.input, placeholderPrompt, defaultInputText);
 

@@ -1,5 +1,6 @@
 // Stand-in for the game's HTTP backend (the subscription and version/IP check service), on 127.0.0.1.
-// A billing stand-in: every number is unsubscribed until a test's own call to Subscribe marks it.
+// A billing stand-in: every number is unsubscribed until a test's own call to Subscribe marks it; only a subscribed
+// number's save is kept.
 // The verification code that the real service sends by SMS is printed to the console.
 using System;
 using System.Collections.Generic;
@@ -63,7 +64,9 @@ public class GameServer
                 HttpListenerContext context;
                 try { context = await listener.GetContextAsync(); }
                 catch (Exception) { return; }
-                string answer = Answer(context.Request);
+                string answer;
+                try { answer = Answer(context.Request); }
+                catch (Exception e) { context.Response.StatusCode = 500; answer = e.Message; }
                 byte[] body = Encoding.UTF8.GetBytes(answer);
                 context.Response.ContentType = "text/plain";
                 context.Response.OutputStream.Write(body, 0, body.Length);
@@ -116,9 +119,11 @@ public class GameServer
         lock (accounts)
         {
             Account account = AccountOf(data.mobileNumber);
+            // The reply carries the save as it was found, before this call stores the one it brought.
+            string found = account.save;
             string status = Transact(data, account, fields.ContainsKey("saveData") ? fields["saveData"] : string.Empty, out string saveStat, out string gems);
             var response = new { saveResStat = saveStat, transType = data.transType, gemReward = gems, subsResStat = status };
-            return JsonConvert.SerializeObject(response) + "|" + account.save;
+            return JsonConvert.SerializeObject(response) + "|" + found;
         }
     }
 
@@ -159,13 +164,13 @@ public class GameServer
                 {
                     return "Multiple login";
                 }
-                if (save.Length > 0)
-                {
-                    account.save = save;
-                }
                 if (!account.subscribed)
                 {
                     return "2";
+                }
+                if (save.Length > 0)
+                {
+                    account.save = save;
                 }
                 if (account.lastGemDay != DateTime.Today)
                 {

@@ -9,6 +9,7 @@ public class UIToggle : MonoBehaviour
     public bool startsActive;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     private bool mIsActive;
+    [System.NonSerialized] private bool mAwake;
 
     static UIToggle()
     {
@@ -17,11 +18,16 @@ public class UIToggle : MonoBehaviour
 
     public bool value
     {
-        get { return mIsActive; }
+        get { return mAwake ? mIsActive : startsActive; }
         set
         {
-            // As in NGUI, a grouped toggle is only turned off by another one of its group.
-            if (group == 0 || value)
+            // As in NGUI, a value set before the toggle wakes only sets startsActive, and a grouped toggle is only
+            // turned off by another one of its group.
+            if (!mAwake)
+            {
+                startsActive = value;
+            }
+            else if (group == 0 || value)
             {
                 Set(value);
             }
@@ -55,6 +61,7 @@ public class UIToggle : MonoBehaviour
 
     void Awake()
     {
+        mAwake = true;
         mIsActive = startsActive;
     }
 

@@ -62,6 +62,7 @@ namespace UnityEngine
             RunCoroutines();
             Run("LateUpdate");
             Flush();
+            Input.ResetFrame();
         }
 
         public static void Frames(int n)

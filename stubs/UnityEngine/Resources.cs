@@ -20,7 +20,8 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        // Paths are matched without regard to case, as Unity does.
+        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         internal static void Clear() => cache.Clear();
@@ -32,8 +33,10 @@ namespace UnityEngine
         {
             if (!cache.TryGetValue(path, out Object asset))
             {
-                string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
-                if (!File.Exists(file))
+                string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
+                string file = Directory.EnumerateFiles(dir, "*.json", SearchOption.AllDirectories)
+                    .FirstOrDefault(f => string.Equals(Path.GetRelativePath(dir, f), path + ".json", StringComparison.OrdinalIgnoreCase));
+                if (file == null)
                 {
                     return null;
                 }
