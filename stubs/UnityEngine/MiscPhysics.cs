@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics pieces (Ray, RaycastHit, Physics.Raycast, Collider, BoxCollider, Collider2D,
+// Stand-in for Unity's physics pieces (Ray, RaycastHit, Physics.Raycast, Collider, Collider2D,
 // BoxCollider2D) and NavMeshAgent: no simulation; Raycast tests the ray against enabled colliders' bounds,
 // and the agent keeps the destination it was given.
 namespace UnityEngine
@@ -58,14 +58,6 @@ namespace UnityEngine
         public bool enabled = true;
 
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-    }
-
-    public class BoxCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-
-        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
     }
 
     public class Collider2D : Behaviour
