@@ -23,9 +23,9 @@ public class AdapterTests : GameTest
         Kit.Vars(("Coins", "CoinsChanged"), ("Gems", null), ("StartingCoins", null));
         var adapter = Kit.Add<PlayerDataWorldAdapter>(new GameObject("Adapter"), ("saveStartingCoins", true));
         Host.Frame();
-        Assert.Equal((120, 7, 120), (Kit.Var("Coins").CurrentIntValue, Kit.Var("Gems").CurrentIntValue, Kit.Var("StartingCoins").CurrentIntValue));
-        Kit.Var("Coins").CurrentIntValue = 150;
-        Kit.Var("Gems").CurrentIntValue = 9;
+        Assert.Equal((120, 7, 120), (Var("Coins").CurrentIntValue, Var("Gems").CurrentIntValue, Var("StartingCoins").CurrentIntValue));
+        Var("Coins").CurrentIntValue = 150;
+        Var("Gems").CurrentIntValue = 9;
         Assert.Equal((150, 7), (PlayerData.Coins, PlayerData.Gems));
         adapter.SavePlayerData();
         Assert.Equal(9, PlayerData.Gems);
@@ -41,7 +41,7 @@ public class AdapterTests : GameTest
             ("OnStateEnter", "Infinite", 1), ("OnStateEnter", "Paused", 1), ("OnStateExit", "Paused", 1), ("OnStateExit", "Infinite", 0) })
         {
             flow.SendMessage(message, new State(state));
-            Assert.Equal(isPlaying, Kit.Var("IsPlaying").CurrentIntValue);
+            Assert.Equal(isPlaying, Var("IsPlaying").CurrentIntValue);
         }
     }
 

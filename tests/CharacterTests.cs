@@ -6,7 +6,6 @@ using NodeCanvas.BehaviourTrees;
 using NodeCanvas.Tasks.V5;
 using UnityEngine;
 using Xunit;
-using static ScrollerTests;
 
 public class CharacterTests : GameTest
 {

@@ -61,11 +61,7 @@ public class CinematicTests : GameTest
     // A tagged spawner that spawns through PoolBoss a character (health 100) whose first child is its body.
     static GameObject Spawner(string tag, out Transform spawned)
     {
-        var health = new GameObject(tag + "Health");
-        health.SetActive(false);
-        health.AddComponent<WorldVariableTracker>();
-        health.AddComponent<WorldVariable>().startingValue = 100;
-        health.SetActive(true);
+        Vars((tag + "Health", 100));
         var prefab = new GameObject(tag + "Prefab");
         prefab.SetActive(false);
         prefab.AddComponent<BehaviourTreeOwner>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using DarkTonic.CoreGameKit;
 using UnityEngine;
 
 /// <summary>
@@ -19,4 +20,32 @@ public abstract class GameTest : IDisposable
     {
         Host.Reset();
     }
+
+    /// <summary>
+    /// World variables as a scene declares them: a tracker with a WorldVariable child each (name, starting value).
+    /// </summary>
+    internal static void Vars(params (string name, int value)[] vars)
+    {
+        Vars(Array.ConvertAll(vars, v => (v.name, v.value, (string)null)));
+    }
+
+    internal static void Vars(params (string name, int value, string changeEvent)[] vars)
+    {
+        var tracker = new GameObject("WorldVariables");
+        tracker.SetActive(false);
+        tracker.AddComponent<WorldVariableTracker>();
+        foreach (var (name, value, changeEvent) in vars)
+        {
+            var variable = new GameObject(name).AddComponent<WorldVariable>();
+            variable.startingValue = value;
+            if (changeEvent != null)
+            {
+                variable.changeCustomEventsToFire.Add(changeEvent);
+            }
+            variable.transform.parent = tracker.transform;
+        }
+        tracker.SetActive(true);
+    }
+
+    internal static InGameWorldVariable Var(string name) => WorldVariableTracker.GetWorldVariable(name);
 }

@@ -35,18 +35,11 @@ static class Kit
     public static Transform At(float x, float y, string name = "T") => new GameObject(name) { transform = { position = new Vector3(x, y, 0) } }.transform;
 
     // Started world variables: (name, change event).
-    public static void Vars(params (string, string)[] vars)
+    public static void Vars(params (string name, string changeEvent)[] vars)
     {
-        var tracker = Off("WorldVariables");
-        foreach (var (name, customEvent) in vars)
-        {
-            Add<WorldVariable>(new GameObject(name), ("changeCustomEventsToFire", new List<string> { customEvent })).transform.parent = tracker.transform;
-        }
-        Add<WorldVariableTracker>(tracker);
+        GameTest.Vars(System.Array.ConvertAll(vars, v => (v.name, 0, v.changeEvent)));
         Host.Frame();
     }
-
-    public static InGameWorldVariable Var(string name) => WorldVariableTracker.GetWorldVariable(name);
 
     public static void Near(float x, float y, Component c)
     {
@@ -72,12 +65,12 @@ public class MovementTests : GameTest
         Kit.At(0, -5, "SFPlayerSpawner");
         var bb = new GameObject("Fighter").AddComponent<Blackboard>();
         var f = Kit.Add<FlightFollow>(bb.gameObject, ("blackboard", bb), ("guideTag", "Player"), ("dockingSpeed", 1f), ("followSpeed", 0.1f)).transform;
-        Kit.Var("Health").CurrentIntValue = 3;
+        Var("Health").CurrentIntValue = 3;
         new Dock().ExecuteAction(f, bb);
         Assert.InRange(Step(f), 0.016f, 0.017f);
         Host.Seconds(1.1f);
         Assert.InRange(Step(f), 0.16f, 0.17f);
-        Kit.Var("Health").CurrentIntValue = 0;
+        Var("Health").CurrentIntValue = 0;
         Host.Frame();
         GameObject.Find("Guide").transform.position = new Vector3(10, 20, 0);
         Host.Seconds(0.5f);

@@ -12,13 +12,7 @@ public class MysteryBoxTests : ServerTest
     public MysteryBoxTests()
     {
         Title(false);
-        var tracker = new GameObject("WorldVariables");
-        tracker.SetActive(false);
-        tracker.AddComponent<WorldVariableTracker>();
-        var box = new GameObject("MysteryBox").AddComponent<WorldVariable>();
-        box.startingValue = 1;
-        box.transform.parent = tracker.transform;
-        tracker.SetActive(true);
+        Vars(("MysteryBox", 1));
         stage = new GameObject("Stage").AddComponent<StagePopupAdapter>();
         stage.owner = stage.gameObject.AddComponent<FSMOwner>();
     }

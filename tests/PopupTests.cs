@@ -118,14 +118,7 @@ public class PopupTests : GameTest, System.IDisposable
             case "Continue-Popup": core.ShowContinuePopup(pressed.Add); break;
             case "settings-Popup": core.ShowSettings(pressed.Add, null); break;
             case "Results-Popup":
-                var tracker = new GameObject("WorldVariables");
-                tracker.SetActive(false);
-                foreach (string name in new[] { "Score", "Coins", "StartingCoins" })
-                {
-                    new GameObject(name).AddComponent<WorldVariable>().transform.parent = tracker.transform;
-                }
-                tracker.AddComponent<WorldVariableTracker>();
-                tracker.SetActive(true);
+                Vars(("Score", 0), ("Coins", 0), ("StartingCoins", 0));
                 core.ShowResultsPopup(pressed.Add);
                 break;
         }

@@ -9,22 +9,6 @@ using static SectorRun.Mode;
 
 public class ScrollerTests : GameTest
 {
-    // World variables as a scene declares them: a tracker with a WorldVariable child each.
-    internal static void Vars(params (string name, int value)[] vars)
-    {
-        var tracker = new GameObject("WorldVariables");
-        tracker.SetActive(false);
-        tracker.AddComponent<WorldVariableTracker>();
-        foreach (var (name, value) in vars)
-        {
-            new GameObject(name).AddComponent<WorldVariable>().startingValue = value;
-            GameObject.Find(name).transform.parent = tracker.transform;
-        }
-        tracker.SetActive(true);
-    }
-
-    internal static InGameWorldVariable Var(string name) => WorldVariableTracker.GetWorldVariable(name);
-
     // A sector prefab whose End is at 10, with an exit condition of the given type, its trigger listener wired to it.
     static Transform Sector(string name, System.Type exit = null)
     {

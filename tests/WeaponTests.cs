@@ -21,13 +21,7 @@ public class WeaponTests : GameTest
     static T Add<T>(GameObject holder, params (string, object)[] fields) where T : Component
     {
         holder.SetActive(false);
-        var component = holder.AddComponent<T>();
-        foreach (var (field, value) in fields)
-        {
-            Scenes.Set(component, field, value);
-        }
-        holder.SetActive(true);
-        return component;
+        return Kit.Add<T>(holder, fields);
     }
 
     [Fact]
