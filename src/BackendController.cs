@@ -658,7 +658,7 @@ public class BackendController : MonoBehaviour {
 	public void Unsubscribe(string minValue)
 	{
 		SubsDataParams  subsDataParams = new SubsDataParams();
-		subsDataParams.SetValues(minInputVal, 
+		subsDataParams.SetValues(minValue, 
 			                     "8",
 			                     string.Empty,
 			                     string.Empty);

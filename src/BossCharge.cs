@@ -31,8 +31,8 @@ public class BossCharge : MonoBehaviour
     IEnumerator Charge()
     {
         transform.DOMove(target.transform.position, 1f).SetEase(chargeEase);
-        yield return new WaitForSeconds(0.2f);
-        // The return tween starts 0.2 s in, while the one-second charge tween is still running.
+        yield return new WaitForSeconds(1f);
+        // The return tween starts once the one-second charge tween has ended.
         transform.DOMove(prevPosition, 1f);
     }
 }

@@ -81,6 +81,7 @@ public class GoodPopupMysteryBox : GoodPopupWindow
         boxAnimator.SetTrigger("playInitAnim");
 
         rewardAnimator.gameObject.SetActive(false);
+        continueButton.gameObject.SetActive(false);
     }
 
     public void RestartAnim()

@@ -64,6 +64,11 @@ public class GoodPopupPause : GoodPopupWindow, IClockListener {
     public void OnClickedExit()
     {
         // Index 0 goes to the manager as the exit choice; OnTimeOut sends 1 for resume.
+        if (pauseOnShow)
+        {
+            // Gives back the time this popup froze, so its own close (scaled time) can run.
+            Time.timeScale = 1f;
+        }
         ElnovexSingleton<Elnovex.GoodPopupManager>.instance.ButtonPressed(0);
     }
 
@@ -136,6 +141,10 @@ public class GoodPopupPause : GoodPopupWindow, IClockListener {
 
     public void OnTimeOut()
     {
+        if (pauseOnShow)
+        {
+            Time.timeScale = 1f;
+        }
         ElnovexSingleton<Elnovex.GoodPopupManager>.instance.ButtonPressed(1);
     }
 }

@@ -199,7 +199,7 @@ public class StagePopupAdapter : MonoBehaviour
 
         if (idx == 1)
         {
-            StopCoroutine("OnMissionSuccessEnd");
+            StopCoroutine("OnMissionFailedEnd");
             MasterAudio.FireCustomEvent("ExitGame", transform.position, true);
             if (isMysteryBox == 1)
             {

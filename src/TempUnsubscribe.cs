@@ -18,6 +18,6 @@ public class TempUnsubscribe : MonoBehaviour
     {
         // Needs a BackendController in the scene; FindObjectOfType returns null otherwise.
         BackendController backend = FindObjectOfType<BackendController>();
-        backend.Unsubscribe(string.Empty);
+        backend.Unsubscribe(minInput.text);
     }
 }

@@ -210,7 +210,6 @@ public class V5MapController : MonoBehaviour
 	{
 		if (index == 0) {
 			//continue clicked
-			GoodPopupManager.instance.HidePopup ();
 		} else if (index == 1) {
 			//exit clicked
 			SceneManager.LoadScene ("Credits");

@@ -35,22 +35,23 @@ public class WaypointBlackboardBind : MonoBehaviour
         for (int i = 0; i < spline.events.Count; i++)
         {
             Debug.Log(i);
+            int waypoint = i;
             spline.events[i].AddListener(() =>
             {
-                OnWaypointChanged("sjsjsjsj");
+                OnWaypointChanged(waypoint);
             });
         }
     }
 
-    public void OnWaypointChanged(string i)
+    public void OnWaypointChanged(int i)
     {
             Debug.Log("on waypoint changed : " + i);
         if (blackboard == null)
         {
             blackboard = GetComponent<Blackboard>();
         }
-        // The blackboard is fetched on the first waypoint event; every event writes the same value
-        // to Waypoint.
-        blackboard.SetValue("Waypoint",10);
+        // The blackboard is fetched on the first waypoint event; each event writes its waypoint's
+        // index to Waypoint.
+        blackboard.SetValue("Waypoint",i);
     }
 }

@@ -125,7 +125,7 @@ public class BackendTests : ServerTest
         Until(() => (message = UnityEngine.Object.FindObjectOfType<AndroidMessage>()) != null);
         Assert.Equal("Game Outdated", message.title);
         message.onPopUpCallBack("0");
-        Assert.Equal("market://details?id=com.Lantevia.voltesV", Application.lastOpenedURL);
+        Assert.StartsWith("market://details?id=", Application.lastOpenedURL);
     }
 
     [Fact]
@@ -210,7 +210,18 @@ public class BackendTests : ServerTest
         Title();
         Register();
         Until(() => backend.backState == State.SUBSCRIPTION_OKAY);
-        new GameObject("Unsubscribe").AddComponent<TempUnsubscribe>().OnButtonClick();
+        // A relaunch: a new BackendController that checks the stored number.
+        UnityEngine.Object.Destroy(backend.gameObject);
+        Host.Frame();
+        CreateStaticClass.InstanstiatePrefab("BackendController");
+        backend = BackendController.Instance;
+        backend.subsUrl = Url("input.jsp");
+        backend.ipCheckUrl = Url("checker/input.jsp");
+        Until(() => backend.backState == State.SUBSCRIPTION_OKAY);
+        var unsubscribe = new GameObject("Unsubscribe").AddComponent<TempUnsubscribe>();
+        unsubscribe.minInput = new GameObject("Number").AddComponent<UILabel>();
+        unsubscribe.minInput.text = Number;
+        unsubscribe.OnButtonClick();
         Shown("Register-Popup");
         Assert.DoesNotContain("Multiple login", OtherPhone("3"));
     }

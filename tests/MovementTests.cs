@@ -89,7 +89,9 @@ public class MovementTests : GameTest
         fire.RaiseFire(new List<Target> { new(Kit.At(-10, 0)), new(Kit.At(10, 0)) });
         Host.Seconds(0.1f);
         Assert.InRange(fire.transform.position.x, -1.5f, -0.5f);
-        Host.Seconds(1.2f);
+        Host.Seconds(0.9f);
+        Kit.Near(-10, 0, fire);
+        Host.Seconds(1f);
         Kit.Near(0, 0, fire);
     }
 
@@ -179,11 +181,14 @@ public class MovementTests : GameTest
         bb.gameObject.AddComponent<WaypointBlackboardBind>().BindBlackboard();
         new StartMovement().ExecuteAction(t, bb);
         new ChangeSpeed { newSpeed = 20f }.ExecuteAction(t, bb);
-        Assert.Equal(10, bb.GetValue<int>("Waypoint"));
         Host.Seconds(0.25f);
         new PauseMovement().ExecuteAction(t, bb);
         Host.Seconds(0.5f);
         Kit.Near(0, 5, t);
+        Assert.Equal(1, bb.GetValue<int>("Waypoint"));
+        new ResumeMovement().ExecuteAction(t, bb);
+        Host.Seconds(0.3f);
+        Assert.Equal(2, bb.GetValue<int>("Waypoint"));
         new ResetMovement().ExecuteAction(t, bb);
         Kit.Near(0, 0, t);
     }

@@ -33,7 +33,7 @@ public class MysteryBoxTests : ServerTest
     }
 
     [Fact]
-    public void APressedBoxGrantsAndSavesARollAndOkayRestarts()
+    public void APressedBoxGrantsAndSavesARollAndOkayRestartsAndTheNextBoxStartsClosed()
     {
         var okay = Open();
         int coins = PlayerPrefs.GetInt("Coins"), gems = PlayerPrefs.GetInt("Gems");
@@ -42,6 +42,7 @@ public class MysteryBoxTests : ServerTest
         okay.SendMessage("OnClick");
         Assert.Equal(new List<string> { "Restart" }, stage.owner.sentEvents);
         Until(() => !popups.HasActivePopup);
+        Open();
     }
 
     [Fact]

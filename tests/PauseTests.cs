@@ -49,6 +49,7 @@ public class PauseTests : GameTest
         Assert.Empty(pressed);
         RealSeconds(0.2f);
         Assert.Equal(new[] { 1 }, pressed);
+        Assert.Equal(1f, Time.timeScale);
         Assert.False(countdown.gameObject.activeSelf);
         Assert.True(joystick.activated && fire.activated && fire.visible);
     }
@@ -56,11 +57,11 @@ public class PauseTests : GameTest
     [Fact]
     public void PauseExitReportsButtonZeroResumeRestartsTimeAndEscapeHidesThePopup()
     {
-        ShowPause("Level03Boss").Buttons[0].gameObject.SendMessage("OnClick");
+        ShowPause("Level03Boss").transform.Find("Exit").gameObject.SendMessage("OnClick");
         Assert.Equal(new[] { 0 }, pressed);
-        new GameObject("Pause").AddComponent<Pause>();
-        Pause.Instance.Resume();
+        Assert.Equal(1f, Time.timeScale);
         Host.Seconds(0.4f);
+        Assert.Null(manager.currentPopup);
         new GameObject("AutoHide").AddComponent<AutoHide>();
         manager.ShowGenericPopup("Continue-Popup", pressed.Add);
         Input.SetKey(KeyCode.Escape, true);
@@ -68,5 +69,10 @@ public class PauseTests : GameTest
         Input.SetKey(KeyCode.Escape, false);
         Host.Seconds(0.4f);
         Assert.Null(manager.currentPopup);
+        new GameObject("Pause").AddComponent<Pause>();
+        Pause.Instance.PauseRun();
+        Assert.Equal(0f, Time.timeScale);
+        Pause.Instance.Resume();
+        Assert.Equal(1f, Time.timeScale);
     }
 }

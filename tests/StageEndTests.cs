@@ -107,17 +107,19 @@ public class StageEndTests : GameTest
     }
 
     [Theory]
-    [InlineData(0)]
-    [InlineData(1)]
-    public void DeathRestartSendsRestartOrOpensTheMysteryBoxFirstWhenDue(int box)
+    [InlineData(0, 0)]
+    [InlineData(0, 1)]
+    [InlineData(1, 1)]
+    public void DeathRestartOrExitOpensTheMysteryBoxFirstWhenDueAndStopsTheFailureMusic(int button, int box)
     {
         Stage("Level03Boss", ("MysteryBox", box));
         new ShowDeathPopup().ExecuteAction(stage, null);
         Assert.Equal("Continue-Popup", manager.currentPopup.name);
-        Press(0);
-        Host.Seconds(0.6f);
+        Press(button);
+        Host.Seconds(8.5f);
         Assert.Equal(box == 0 ? new[] { "Restart" } : new string[0], Events);
         Assert.Equal(box == 1 ? "MysteryBox-Popup" : null, manager.currentPopup?.name);
+        Assert.DoesNotContain("LastLifeMech", MasterAudio.CustomEventsFired);
     }
 
     [Fact]
