@@ -46,11 +46,17 @@ public abstract class ServerTest : GameTest, IDisposable
         }
         popups = Scenes.BuildPopupManager();
         Scenes.Set(popups, "despawnDelay", 0f);
+        Launch();
+        Until(() => PlayerPrefs.HasKey(PrefsKeyNames.USER_IN_PH));
+    }
+
+    // The BackendController prefab as the title creates it, pointed at the server stand-in.
+    protected void Launch()
+    {
         CreateStaticClass.InstanstiatePrefab("BackendController");
         backend = BackendController.Instance;
         backend.subsUrl = Url("input.jsp");
         backend.ipCheckUrl = Url("checker/input.jsp");
-        Until(() => PlayerPrefs.HasKey(PrefsKeyNames.USER_IN_PH));
     }
 
     protected static void Until(Func<bool> done) => Assert.True(Host.RunUntil(done, 300));
@@ -213,10 +219,7 @@ public class BackendTests : ServerTest
         // A relaunch: a new BackendController that checks the stored number.
         UnityEngine.Object.Destroy(backend.gameObject);
         Host.Frame();
-        CreateStaticClass.InstanstiatePrefab("BackendController");
-        backend = BackendController.Instance;
-        backend.subsUrl = Url("input.jsp");
-        backend.ipCheckUrl = Url("checker/input.jsp");
+        Launch();
         Until(() => backend.backState == State.SUBSCRIPTION_OKAY);
         var unsubscribe = new GameObject("Unsubscribe").AddComponent<TempUnsubscribe>();
         unsubscribe.minInput = new GameObject("Number").AddComponent<UILabel>();
