@@ -210,10 +210,12 @@ public class BackendController : MonoBehaviour {
 
 					serverSavedData = splitResponse[1];
 
-					if(!PlayerPrefs.HasKey(PrefsKeyNames.INITIAL_SAVED_DATA))
+					if(sr != null && sr.saveResStat == "1")
 						PlayerPrefs.SetString(PrefsKeyNames.INITIAL_SAVED_DATA, serverSavedData);
 
-					if(sr == null)
+					if(sr == null && backState == BackEndCheckState.MYSTERYBOX_FETCHDATA)
+						ErrorCallBack(callUrl.text);
+					else if(sr == null)
 					{
 						PopupCore.instance.ShowGeneric1ButtonPopup("Connection Error", 
 						                                           "Connection error. Press button to try again.", 
@@ -676,6 +678,11 @@ public class BackendController : MonoBehaviour {
 		print("TimeOutHandler DELAY");
 
 		StopCoroutine("SetJSPParams");
+		if(backState == BackEndCheckState.MYSTERYBOX_FETCHDATA)
+		{
+			ErrorCallBack("Request Timeout");
+			yield break;
+		}
 		GoodPopupManager.instance.HideLoadingPopup();
 		PopupCore.instance.ShowGeneric1ButtonPopup("Connection Error", 
 	                                           "Connection error. Press button to try again.", 
@@ -804,6 +811,8 @@ public class BackendController : MonoBehaviour {
 		{
 			if(!string.IsNullOrEmpty(www.error))
 				ErrorCallBack(www.error);
+			else if(splitResponse.Length < 2)
+				ErrorCallBack(www.text);
 			else
 			{
 				if(splitResponse[1] != versionNumber)

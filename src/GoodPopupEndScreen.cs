@@ -19,10 +19,11 @@ public class GoodPopupEndScreen : GoodPopupWindow
 
 	void OnEnable() 
 	{
-		// The collider starts hidden each time the screen is enabled.
+		// The collider starts hidden each time the screen is enabled, and shows again after a second.
 		bigCollider.SetActive(false);
 		currentPos = alden.transform.position;
 		StartCoroutine(OnAldenMoved());
+		StartCoroutine(DisableBigCollider());
 	}
 
 	void Update () 

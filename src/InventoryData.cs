@@ -295,7 +295,7 @@ public class InventoryData
     /// <returns><c>true</c>, if bought was ised, <c>false</c> otherwise.</returns>
     /// <param name="itemId">Item identifier.</param>
     /// <param name="groupId">Group identifier.</param>
-    public static bool IsBought(string itemId, string groupId = "Default")
+    public static bool IsBought(string itemId, string groupId = "Steve")
     {
         return InventoryGroups.Find((InventoryGroupData x) => { return x.GroupId == groupId; }).Contains(itemId);
     }
@@ -306,7 +306,7 @@ public class InventoryData
     /// <returns><c>true</c>, if equipped was ised, <c>false</c> otherwise.</returns>
     /// <param name="itemId">Item identifier.</param>
     /// <param name="groupId">Group identifier.</param>
-    public static bool IsEquipped(string itemId, string groupId = "Default")
+    public static bool IsEquipped(string itemId, string groupId = "Steve")
     {
         return InventoryGroups.Find((InventoryGroupData x) => { return x.GroupId == groupId; }).IsEquipped(itemId);
     }
@@ -360,7 +360,7 @@ public class InventoryData
     /// Boughts the specified itemId.
     /// </summary>
     /// <param name="itemId">Item identifier.</param>
-    public static bool Bought(string itemId, string groupId = "default")
+    public static bool Bought(string itemId, string groupId = "Steve")
     {
         // The change is in memory only; Save must run to keep it. Returns false and changes
         // nothing if the group already owns the item.
@@ -402,7 +402,7 @@ public class InventoryData
     /// Uns the equip with group.
     /// </summary>
     /// <param name="groupId">Group identifier.</param>
-    public static void UnEquipWithGroup(string groupId = "default")
+    public static void UnEquipWithGroup(string groupId = "Steve")
     {
         Debug.Log("UnEquipWithGroup: " + groupId);
         // Uneqouip all with specific group
@@ -416,7 +416,7 @@ public class InventoryData
     /// </summary>
     /// <param name="itemId">Item identifier.</param>
     /// <param name="unequipPrevious">If set to <c>true</c> unequip previous.</param>
-    public static void Equip(string itemId, bool unequipPrevious, string groupId = "default")
+    public static void Equip(string itemId, bool unequipPrevious, string groupId = "Steve")
     {
         // With unequipPrevious the item becomes the only equipped one; otherwise it is added as
         // another slot.

@@ -36,8 +36,7 @@ public class Shop : MonoBehaviour
     }
 
     /// <summary>
-    /// True when some mech the player is not already using costs strictly less than the coin
-    /// balance, so exactly equal coins do not count.
+    /// True when some mech the player is not already using costs no more than the coin balance.
     /// </summary>
     public bool CanPurchaseMech()
     {
@@ -47,7 +46,7 @@ public class Shop : MonoBehaviour
             {
                 continue;
             }
-            if(PlayerData.Coins > config.PriceOfTier(item.priceTier))
+            if(PlayerData.Coins >= config.PriceOfTier(item.priceTier))
             {
                 return true;
             }
@@ -66,9 +65,8 @@ public class Shop : MonoBehaviour
             if (InventoryData.IsBought(item.prefab.name, "Steve"))
                 continue;
 
-            // Uses strict greater-than, while ShopGroupDisplay.Evaluate enables buying at equal
-            // coins, so the two can disagree when coins equal the price.
-            if (PlayerData.Coins > config.PriceOfTier(item.priceTier))
+            // Coins equal to the price are enough, as in ShopGroupDisplay.Evaluate.
+            if (PlayerData.Coins >= config.PriceOfTier(item.priceTier))
             {
                 return true;
             }
@@ -78,7 +76,7 @@ public class Shop : MonoBehaviour
             if (InventoryData.IsBought(item.prefab.name, "Bert"))
                 continue;
 
-            if (PlayerData.Coins > config.PriceOfTier(item.priceTier))
+            if (PlayerData.Coins >= config.PriceOfTier(item.priceTier))
             {
                 return true;
             }
@@ -88,7 +86,7 @@ public class Shop : MonoBehaviour
             if (InventoryData.IsBought(item.prefab.name, "Mark"))
                 continue;
 
-            if (PlayerData.Coins > config.PriceOfTier(item.priceTier))
+            if (PlayerData.Coins >= config.PriceOfTier(item.priceTier))
             {
                 return true;
             }
@@ -98,7 +96,7 @@ public class Shop : MonoBehaviour
             if (InventoryData.IsBought(item.prefab.name, "Jamie"))
                 continue;
 
-            if (PlayerData.Coins > config.PriceOfTier(item.priceTier))
+            if (PlayerData.Coins >= config.PriceOfTier(item.priceTier))
             {
                 return true;
             }
@@ -108,7 +106,7 @@ public class Shop : MonoBehaviour
             if (InventoryData.IsBought(item.prefab.name, "John"))
                 continue;
 
-            if (PlayerData.Coins > config.PriceOfTier(item.priceTier))
+            if (PlayerData.Coins >= config.PriceOfTier(item.priceTier))
             {
                 return true;
             }

@@ -166,11 +166,11 @@ public class ShopGroupDisplay : MonoBehaviour
     {
         if(button == 0)
         {
-            // Coins are deducted before Bought is checked, so a failed purchase still removes
-            // them; Find returns null for an unknown currItemId and throws.
-            PlayerData.Coins -= Shop.Instance.config.PriceOfTier(ItemsConfig.Find(x => x.ItemId == currItemId).priceTier);
+            // Coins are deducted only when Bought accepts the item; Find returns null for an
+            // unknown currItemId and throws.
             if(InventoryData.Bought(currItemId, groupId))
             {
+                PlayerData.Coins -= Shop.Instance.config.PriceOfTier(ItemsConfig.Find(x => x.ItemId == currItemId).priceTier);
                 // Buying also equips at once; with singleEquip, other items in the group are
                 // presumably unequipped by InventoryData.
                 InventoryData.Equip(currItemId, singleEquip, groupId);

@@ -87,12 +87,12 @@ public abstract class ServerTest : GameTest, IDisposable
     }
 
     // Another phone's own call for the same number.
-    protected string OtherPhone(string transType, string code = "")
+    protected string OtherPhone(string transType, string code = "", string save = "")
     {
         var data = new SubsDataParams();
         data.SetValues(Number, transType, code, "0");
         data.deviceId = "other-phone";
-        var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["subsData"] = JsonWriter.Serialize(data) });
+        var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["subsData"] = JsonWriter.Serialize(data), ["saveData"] = save });
         using var client = new HttpClient();
         return client.PostAsync(Url("input.jsp"), form).Result.Content.ReadAsStringAsync().Result;
     }
@@ -192,6 +192,25 @@ public class BackendTests : ServerTest
         Press(Shown("Generic-2Button"), 0);
         Assert.Equal(50, PlayerPrefs.GetInt("Coins"));
         Assert.False(MadLevelManager.MadLevelProfile.IsLocked("Level05"));
+    }
+
+    [Fact]
+    public void TheOtherPhonesSaveIsLoadedNotAnEarlierReply()
+    {
+        Title();
+        Register();
+        var subscribe = Shown("Generic-1Button");
+        PlayerData.Coins = 70;
+        string save = PlayerData.Export();
+        PlayerData.Coins = 0;
+        OtherPhone("8");
+        OtherPhone("4");
+        OtherPhone("7", server.CodeOf(Number));
+        server.Subscribe(Number);
+        OtherPhone("3", save: save);
+        Press(subscribe, 0);
+        Press(Shown("Generic-2Button"), 0);
+        Assert.Equal(70, PlayerPrefs.GetInt("Coins"));
     }
 
     [Fact]

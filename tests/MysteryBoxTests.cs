@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using DarkTonic.CoreGameKit;
 using NodeCanvas.StateMachines;
 using UnityEngine;
@@ -60,20 +62,30 @@ public class MysteryBoxTests : ServerTest
     }
 
     [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void ASubscriberGetsTheServersRealWorldPrizeElseALocalRoll(bool reachable)
+    [InlineData("answers")]
+    [InlineData("is down")]
+    [InlineData("is silent")]
+    public void ASubscriberGetsTheServersRealWorldPrizeElseALocalRoll(string serverState)
     {
+        bool reachable = serverState == "answers";
         PlayerData.ImportProfile(5);
         backend.CheckUnlockLevelsCount();
         PlayerPrefs.SetString(PrefsKeyNames.MOBILE_ID_NO, Number);
         server.Subscribe(Number);
         server.RealWorldPrizes = 1;
+        var silent = new TcpListener(IPAddress.Loopback, 0);
         if (!reachable)
         {
             server.Stop();
         }
+        if (serverState == "is silent")
+        {
+            silent.Start();
+            backend.subsUrl = "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/";
+            backend.timeOutDuration = 0.5f;
+        }
         Open();
+        silent.Stop();
         Assert.Equal(reachable, backend.itemReward == Reward.REAL_WORLD);
         Assert.Equal(reachable, PlayerData.Coins + PlayerData.Gems == 0);
         Assert.Equal(reachable ? 0 : 1, server.RealWorldPrizes);

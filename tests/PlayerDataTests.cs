@@ -141,6 +141,15 @@ public class PlayerDataTests : InventoryTest
     }
 
     [Fact]
+    public void CallsWithoutAGroupGoToSteve()
+    {
+        Assert.True(InventoryData.Bought("Spread"));
+        InventoryData.Equip("Spread", true);
+        Assert.True(InventoryData.IsBought("Spread") && InventoryData.IsEquipped("Spread"));
+        Assert.Equal("Spread", InventoryData.GetEquipped("Steve"));
+    }
+
+    [Fact]
     public void EquipAddedStacksSlotsAndEquipSingleReplacesThem()
     {
         var mech = InventoryData.InventoryGroups.Find(g => g.GroupId == "Mech");

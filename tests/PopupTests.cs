@@ -63,6 +63,7 @@ public class PopupTests : GameTest, System.IDisposable
         Assert.True(Locked);
 
         Press(popup, 1);
+        Press(popup, 0);
         Assert.Equal(new[] { 1 }, pressed);
         Assert.False(Locked);
         Host.Seconds(0.25f);
@@ -200,6 +201,7 @@ public class PopupTests : GameTest, System.IDisposable
         PopupCore.instance.ShowGeneric2ButtonPopup("Second", "Body", "A", "B", other.Add);
         manager.ShowConfirmationPopup("Body", "Third", "A", "B", other.Add);
         PopupCore.instance.ShowRegistration(other.Add, null);
+        manager.ShowGenericPopup("GemContinue-Popup", other.Add);
         Assert.Same(first, manager.currentPopup);
         Press(first, 0);
         PopupCore.instance.ShowGeneric2ButtonPopup("Second", "Body", "A", "B", other.Add);
@@ -217,12 +219,14 @@ public class PopupTests : GameTest, System.IDisposable
         PopupCore.instance.ShowInstructionNotification("Second", 1f);
         var notice = Object.FindObjectOfType<GoodPopupNotification>();
         Assert.Equal("Rescue the team!", Text(notice, "Body"));
+        Assert.True(Locked);
         Assert.True(manager.HasTimedPopup);
         Host.Seconds(1.1f);
         Assert.True(notice.gameObject.activeSelf);
         Host.Seconds(0.25f);
         Assert.False(notice.gameObject.activeSelf);
         Assert.False(manager.HasTimedPopup);
+        Assert.False(Locked);
         PopupCore.instance.ShowInstructionNotification("Again", 1f);
         Assert.Equal("Again", Text(notice, "Body"));
     }
@@ -244,6 +248,30 @@ public class PopupTests : GameTest, System.IDisposable
         Host.Seconds(0.6f);
         Assert.False(loading.gameObject.activeSelf);
         Assert.Equal(hide ? null : "Connection Error", manager.currentPopup == null ? null : Text(manager.currentPopup, "Title"));
+    }
+
+    [Fact]
+    public void ATitledPopupTakesThePlaceOfTheLoadingPopup()
+    {
+        manager.ShowLoadingPopup();
+        var loading = Object.FindObjectOfType<GoodPopupLoading>();
+        PopupCore.instance.ShowGeneric1ButtonPopup("Title", "Body", "OK", pressed.Add);
+        Assert.False(loading.gameObject.activeSelf);
+        Assert.True(Locked);
+    }
+
+    [Fact]
+    public void EndScreenShowsItsColliderAgainASecondAfterItIsEnabled()
+    {
+        var holder = new GameObject("EndScreen");
+        holder.SetActive(false);
+        var screen = holder.AddComponent<GoodPopupEndScreen>();
+        screen.bigCollider = new GameObject("Collider");
+        screen.alden = new GameObject("Alden");
+        holder.SetActive(true);
+        Assert.False(screen.bigCollider.activeSelf);
+        Host.Seconds(1.1f);
+        Assert.True(screen.bigCollider.activeSelf);
     }
 
     [Fact]

@@ -84,8 +84,18 @@ public class ShopTests : InventoryTest
         Assert.Equal(affordable ? 1 : 0, Button(1).onClick.Count);
     }
 
-    [Theory, InlineData(250, false, false), InlineData(500, true, false), InlineData(501, true, true)]
-    public void CanPurchaseNeedsMoreCoinsThanThePrice(int coins, bool component, bool mech)
+    [Fact]
+    public void ConfirmingAnItemTheInventoryAlreadyHoldsTakesNoCoins()
+    {
+        PlayerData.Coins = 300;
+        BuildShop("Steve");
+        InventoryData.Bought("Spread", "Steve");
+        Press(Confirm().Find("Button0"));
+        Assert.Equal(300, PlayerData.Coins);
+    }
+
+    [Theory, InlineData(249, false, false), InlineData(250, true, false), InlineData(500, true, true)]
+    public void CanPurchaseNeedsCoinsEqualToThePrice(int coins, bool component, bool mech)
     {
         var shop = new GameObject("Shop").AddComponent<Shop>();
         shop.config = Resources.Load<ShopConfig>("ShopConfig");

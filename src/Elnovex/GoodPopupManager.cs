@@ -32,6 +32,12 @@ namespace Elnovex
         protected UnityAction<string> inputCallbackMethod;
         protected UnityAction<bool> toggleCallbackMethod;
 
+        /// <summary>
+        /// Set while CoHidePopup waits, so a second press or HidePopup call on the closing popup
+        /// is ignored.
+        /// </summary>
+        private bool isHiding;
+
         #endregion
 
         #region Scene variables
@@ -46,8 +52,8 @@ namespace Elnovex
         #region Instances
 
         /// <summary>
-        /// Non-null while a modal popup is up; every Show* method except the title-less generic one
-        /// returns early when it is set, so a second popup is dropped rather than queued.
+        /// Non-null while a modal popup is up; every Show* method returns early when it is set, so a
+        /// second popup is dropped rather than queued.
         /// </summary>
         public GoodPopupWindow currentPopup;
         /// <summary>
@@ -447,7 +453,11 @@ namespace Elnovex
         /// <param name="buttonCallback"></param>
         public void ShowGenericPopup(string prefabString, UnityAction<int> buttonCallback)
         {
-            // Does not check currentPopup, so it replaces any open popup without despawning it.
+            if (currentPopup != null)
+            {
+                return;
+            }
+
             GoodPopupWindow popup = PreparePopup(prefabString, string.Empty, buttonCallback);
 
             List<PopupDecors> decors = new List<PopupDecors> { PopupDecors.Overlay };
@@ -827,8 +837,7 @@ namespace Elnovex
             //Disable control on the current scene
             MadLevelEnabled(false);
 
-            // Scene input is locked here but the hide path never re-enables it; that is left to
-            // later popup calls.
+            // HideNotification unlocks scene input again unless a modal or loading popup is up.
             Invoke("OnHideNotification", seconds);
         }
 
@@ -868,6 +877,7 @@ namespace Elnovex
             PoolManager.Pools["Popup"].Despawn(currentTimed.transform);
             currentTimed.OnAnimExitComplete -= HideNotification;
             currentTimed = null;
+            MadLevelEnabled(currentPopup == null && currentLoading == null);
         }
 
         #endregion
@@ -926,7 +936,7 @@ namespace Elnovex
         /// </summary>
         public void HidePopup()
         {
-            if (currentPopup == null)
+            if (currentPopup == null || isHiding)
             {
                 return;
             }
@@ -937,6 +947,7 @@ namespace Elnovex
             {
                 // Scene input is unlocked right away while despawn waits despawnDelay, so
                 // currentPopup stays set until then and new popups are refused meanwhile.
+                isHiding = true;
                 StartCoroutine(CoHidePopup());
             }
 
@@ -948,8 +959,8 @@ namespace Elnovex
         {
             yield return new WaitForSeconds(despawnDelay);   
             
-            // currentPopup is read after the wait; if it was replaced or cleared in that time,
-            // this acts on the newer popup or throws on null.
+            // currentPopup is read after the wait; no other popup can be shown meanwhile, so it is
+            // still the one being hidden unless HideInput cleared it.
             DOTweenAnimation[] animations = currentPopup.GetComponents<DOTweenAnimation>();
 
             foreach(DOTweenAnimation anim in animations)
@@ -966,6 +977,7 @@ namespace Elnovex
 
             currentPopup = null;
             currentInput = null;
+            isHiding = false;
 
             yield return null;
         }
@@ -1046,8 +1058,8 @@ namespace Elnovex
                 inputCallbackMethod = callbackMethod as UnityAction<string>;
             }
 
-            // Clears every holder, loading included, so the loading reference is lost although its
-            // object stays spawned; currentPopup is set again just below.
+            // Clears every holder; a loading popup still up is hidden first, and currentPopup is set
+            // again just below.
             ResetHolders();
 
             currentPopup = popup;
@@ -1064,7 +1076,7 @@ namespace Elnovex
         protected void ResetHolders()
         {
             currentInput = null;
-            currentLoading = null;
+            HideLoadingPopup();
             currentPopup = null;
             currentInput = null;
         }
@@ -1188,6 +1200,12 @@ namespace Elnovex
         /// <param name="buttonIndex">Button index.</param>
         public void ButtonPressed(int buttonIndex)
         {
+            // A press on a popup that is already closing is ignored.
+            if (isHiding)
+            {
+                return;
+            }
+
             // Popups with an input stay open after a click; the scene decides when to close them.
             if (currentInput == null)
             {
