@@ -77,7 +77,7 @@ public class V5PrefabHook : MonoBehaviour
             OnChangedItem();
     }
     /// <summary>
-    /// A new edit mode drops the path preview and the inspection list.
+    /// A new edit mode drops the path preview and the inspection list, unmarking the inspected enemies.
     /// </summary>
     void OnChangedEditModeCallback(V5EditModes edit)
     {
@@ -86,6 +86,10 @@ public class V5PrefabHook : MonoBehaviour
             DestroyImmediate(pathSample);
         }
         pathSample = null;
+        foreach (GameObject gameObj in inspectingList)
+        {
+            gameObj.GetComponentInChildren<PathHandle>().IsInspected = false;
+        }
         inspectingList.Clear();
         inspectType = V5ItemTypes.Begin;
     }    
@@ -93,8 +97,8 @@ public class V5PrefabHook : MonoBehaviour
     {
         Debug.Log("on-changed-item");
         // Every inspected enemy gets the newly selected path. The preview is positioned at the
-        // first inspected enemy, so at least one must be inspected.
-        if (selectedEditMode == V5EditModes.Paths)
+        // first inspected enemy, so nothing happens until one is inspected.
+        if (selectedEditMode == V5EditModes.Paths && inspectingList.Count > 0)
         {
             foreach (GameObject gameObj in inspectingList)
             {
@@ -263,7 +267,8 @@ public class V5PrefabHook : MonoBehaviour
             obj = V5Enemies.CreateNew(currentItem).gameObject;
         }
 
-        SetAsBrushObject(obj);
+        if (obj != null)
+            SetAsBrushObject(obj);
     }
 
     void DeleteBrushObject()
@@ -441,7 +446,7 @@ public class V5PrefabHook : MonoBehaviour
     /// </summary>
     void PaintObject()
     {
-        if (!IsAvailable)
+        if (!IsAvailable || currentGameObject == null)
         {
             return;
         }
@@ -550,8 +555,8 @@ public class V5PrefabHook : MonoBehaviour
 
     /// <summary>
     /// Midpoint of the cells nearest to and farthest from the world origin. Cells at (2,3) and
-    /// (3,3) are 3.61 and 4.24 away, giving (2.5,3). Distances are dictionary keys, so two cells at
-    /// an equal distance make Add throw.
+    /// (3,3) are 3.61 and 4.24 away, giving (2.5,3). Distances are dictionary keys, so of two cells
+    /// at an equal distance the later one is kept.
     /// </summary>
     Vector3 GetMidPoint()
     {
@@ -559,7 +564,7 @@ public class V5PrefabHook : MonoBehaviour
         Vector3 center = Vector3.zero;
         foreach (Collider2D collider in currentBaseColliders)
         {
-            dict.Add((center - collider.transform.parent.position).magnitude, collider.transform.parent.position);
+            dict[(center - collider.transform.parent.position).magnitude] = collider.transform.parent.position;
         }
         List<float> allKeys = dict.Keys.ToList<float>();
         allKeys.Sort();

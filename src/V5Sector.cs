@@ -17,13 +17,13 @@ public class V5Sector : MonoBehaviour {
     {
     }
     /// <summary>
-    /// Searches the whole scene on every call, not only this sector's children.
+    /// The enemies under this sector, searched on every call.
     /// </summary>
     public List<V5Enemies> Enemies
     {
         get
         {
-            List<V5Enemies> list = FindObjectsOfType<V5Enemies>().ToList();
+            List<V5Enemies> list = GetComponentsInChildren<V5Enemies>().ToList();
             return list;
         }
 

@@ -36,8 +36,8 @@ public class LevelEditorTests : GameTest
         h.SetActive(true);
     }
 
-    static V5Item Item(V5ItemTypes type, float width = 1) =>
-        new V5Item { prefab = new GameObject(type.ToString()), type = type, dimensions = new Vector2(width, 1) };
+    static V5Item Item(V5ItemTypes type, float width = 1, float height = 1) =>
+        new V5Item { prefab = new GameObject(type.ToString()), type = type, dimensions = new Vector2(width, height) };
 
     static void Move(float x, float y) => EditorMouseEvent.RaiseMouseMove(new Vector3(x, y, 0), 0);
 
@@ -69,6 +69,18 @@ public class LevelEditorTests : GameTest
         Assert.Equal(3, Placed.Length);
     }
 
+    [Fact]
+    public void TheEndNodeFollowsOnlyThisSectorsEnemies()
+    {
+        var other = V5Enemies.CreateNew(Item(V5ItemTypes.Fighter));
+        other.transform.parent = new GameObject("Other").AddComponent<V5Sector>().transform;
+        other.GetComponent<WaveTriggeredSpawnerListener>().gridIndex = new Vector2(0, 11);
+        other.transform.position = new Vector3(0, 2.75f, 0);
+        V5PrefabHook.selectedItem = Item(V5ItemTypes.Fighter);
+        Click(1.2f, 0.6f);
+        Assert.Equal(3.5f, end.position.y);
+    }
+
     [Theory]
     [InlineData(1.74f, 0.3f, 1.5f, 0.25f)]
     [InlineData(0.1f, 2.99f, 0f, 2.75f)]
@@ -95,6 +107,14 @@ public class LevelEditorTests : GameTest
     }
 
     [Fact]
+    public void ABrushWithTwoCellsEquallyFarFromTheOriginStillMoves()
+    {
+        V5PrefabHook.selectedItem = Item(V5ItemTypes.Turret, 2, 3);
+        Move(0.6f, 0.6f);
+        Assert.Equal(new Vector3(0.75f, 0.75f, 0), hook.transform.position);
+    }
+
+    [Fact]
     public void SelectingPaintsRepeatedlyOnFreeCellsAndClearingReturnsToPicking()
     {
         Move(1.2f, 0.6f);
@@ -114,6 +134,17 @@ public class LevelEditorTests : GameTest
         Assert.Equal(V5HookState.Picking, V5PrefabHook.currentHookState);
         Assert.Null(hook.currentGameObject);
         Assert.True(brush == null);
+    }
+
+    [Fact]
+    public void ANonEnemyItemGetsNoBrushAndPaintsNothing()
+    {
+        V5PrefabHook.selectedItem = Item(V5ItemTypes.Path);
+        Click(1.2f, 0.6f);
+        Move(2.2f, 0.6f);
+        Assert.Equal(new Vector3(2, 0.5f, 0), hook.transform.position);
+        Assert.Null(hook.currentGameObject);
+        Assert.Empty(Placed);
     }
 
     [Fact]
@@ -159,6 +190,16 @@ public class LevelEditorTests : GameTest
         Assert.Equal(new Vector3(0.5f, 0, 0), GameObject.Find("Path(Clone)").transform.position);
         Click(0, 0, 1);
         Assert.DoesNotContain(enemies, e => e.GetComponentInChildren<PathHandle>().IsInspected);
+        Assert.Null(GameObject.Find("Path(Clone)"));
+    }
+
+    [Fact]
+    public void APathSelectedBeforeAnyEnemyIsInspectedMakesNoPreview()
+    {
+        V5PrefabHook.selectedEditMode = V5EditModes.Paths;
+        V5PrefabHook.ChangeEditMode();
+        V5PrefabHook.selectedItem = Item(V5ItemTypes.Path);
+        V5PrefabHook.BroadcastChangedItem();
         Assert.Null(GameObject.Find("Path(Clone)"));
     }
 
