@@ -75,6 +75,10 @@ public class AudioTests : GameTest
         Assert.Equal(new[] { Status.Success, Status.Success, Status.Success }, status);
         Assert.InRange(Time.time, 0.49f, 0.51f);
         Assert.Equal((0.2f, 0.5f, 0f), (menu.PlaylistVolume, MasterAudio.MasterVolumeLevel, MasterAudio.PlaylistMasterVolume));
+        // A zero time while the game is paused (no time passes) lands on the volume at once.
+        Time.timeScale = 0;
+        Run(new SetMasterMixerVolume { volume = 1f, time = 0f }, new SetMasterPlaylistVolume { volume = 0.5f, time = 0f });
+        Assert.Equal((1f, 0.5f), (MasterAudio.MasterVolumeLevel, MasterAudio.PlaylistMasterVolume));
     }
 
     [Fact]

@@ -27,7 +27,7 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
 		protected override void OnUpdate(){
 			// Lerp clamps t to 0..1. For example, from 0.5 to 1 over 0.2s, at 0.1s the level is
 			// 0.75.
-			MasterAudio.MasterVolumeLevel = Mathf.Lerp(original,volume.value,elapsedTime / time.value);
+			MasterAudio.MasterVolumeLevel = Mathf.Lerp(original,volume.value,time.value > 0 ? elapsedTime / time.value : 1);
 			if (elapsedTime >= time.value) {
 				EndAction();
 			}

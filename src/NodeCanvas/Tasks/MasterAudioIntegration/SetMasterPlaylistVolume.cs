@@ -27,7 +27,7 @@ namespace NodeCanvas.Tasks.MasterAudioIntegration
 		protected override void OnUpdate(){
 			// Lerp clamps t, so the level lands exactly on volume. For example, 1 to 0 over 0.2s
 			// gives 0.5 at 0.1s.
-			MasterAudio.PlaylistMasterVolume = Mathf.Lerp(original,volume.value,elapsedTime / time.value);
+			MasterAudio.PlaylistMasterVolume = Mathf.Lerp(original,volume.value,time.value > 0 ? elapsedTime / time.value : 1);
 			if (elapsedTime >= time.value) {
 				EndAction();
 			}
