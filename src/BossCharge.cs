@@ -21,11 +21,11 @@ public class BossCharge : MonoBehaviour
 
     void OnFire(List<Target> targets)
     {
-        StopCoroutine(Charge());
+        StopCoroutine("Charge");
         // Assumes at least one target; an empty list throws.
         target = targets[0];
         prevPosition = transform.position;
-        StartCoroutine(Charge());
+        StartCoroutine("Charge");
     }
 
     IEnumerator Charge()

@@ -27,8 +27,8 @@ public class Rotator : MonoBehaviour
     [Inspector]
     public void StartRotation()
     {
-       StopCoroutine(RotateAroundPivot());
-        StartCoroutine(RotateAroundPivot());
+       StopCoroutine("RotateAroundPivot");
+        StartCoroutine("RotateAroundPivot");
     }
 
 	IEnumerator RotateAroundPivot() {

@@ -139,7 +139,7 @@ public class MovementTests : GameTest
     }
 
     [Fact]
-    public void RotatorStepsEachStepDuration()
+    public void RotatorStepsEachStepDurationAndARestartReplacesTheRunningRotation()
     {
         var r = Kit.At(0, 1).gameObject.AddComponent<Rotator>();
         (r.pivotDistance, r.direction, r.steps, r.stepAngle, r.stepDuration) = (1, 1, 3, 90, 0.5f);
@@ -150,6 +150,11 @@ public class MovementTests : GameTest
         Kit.Near(0, -1, r);
         Host.Seconds(2f);
         Kit.Near(1, 0, r);
+        r.StartRotation();
+        Host.Seconds(0.6f);
+        r.StartRotation();
+        Host.Seconds(0.45f);
+        Kit.Near(0, -3, r);
     }
 
     [Theory]
