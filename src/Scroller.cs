@@ -197,8 +197,9 @@ public class Scroller : MonoBehaviour {
                     sector.transform.DOPlay();
             }
         }
-        // Clears isPaused only. isSectorPaused is left as it was.
+        // Every tween plays again, so both a full pause and a sector hold end.
         isPaused = false;
+        isSectorPaused = false;
     }
 
     [Inspector]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DarkTonic.CoreGameKit;
+using DG.Tweening;
 using NodeCanvas.Tasks.V5;
 using UnityEngine;
 using UnityEngine.Events;
@@ -91,6 +92,9 @@ public class ScrollerTests : GameTest
         Exit(a, "Invisible");
         Assert.Equal("BCCC", Names(scroller));
         Assert.False(a.gameObject.activeSelf);
+        // A later sector without exit conditions adds the next one but no second move tween to any sector.
+        Exit(scroller.activeSectors[1], "Visible");
+        Assert.Equal(5, scroller.activeSectors.Sum(s => s.transform.DOPause()));
     }
 
     [Fact]
