@@ -110,8 +110,8 @@ public class CharacterSpawnerAdapter : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores starting health and stops the behaviour tree for the current player without
-    /// respawning, then fires the spawn event again.
+    /// Restores starting health and, if resetBehaviour, stops the behaviour tree for the current
+    /// player without respawning, then fires the spawn event again.
     /// </summary>
     public void ResetCharacter(bool resetBehaviour)
     {
@@ -126,7 +126,10 @@ public class CharacterSpawnerAdapter : MonoBehaviour
             behaviour = spawner._player.GetComponentInChildren<BehaviourTreeOwner>();
         }
 
-        behaviour.StopBehaviour();
+        if (resetBehaviour)
+        {
+            behaviour.StopBehaviour();
+        }
 
         // Try to set it anyway
         Killable h = spawner._player.GetComponent<Killable>(); //player

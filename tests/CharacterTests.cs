@@ -114,7 +114,7 @@ public class CharacterTests : GameTest
     }
 
     [Fact]
-    public void ResetCharacterRestoresHealthAndStopsTheBehaviour()
+    public void ResetCharacterRestoresHealthAndStopsTheBehaviourOnlyWhenAsked()
     {
         Vars(("BossHealth", 30));
         var heard = new Heard();
@@ -126,11 +126,13 @@ public class CharacterTests : GameTest
         Life(boss).TakeDamage(20);
         Var("BossHealth").CurrentIntValue = 10;
 
+        boss.ResetCharacter(false);
+        Assert.True(brain.isPaused);
         boss.ResetCharacter(true);
         Assert.Equal(30, Var("BossHealth").CurrentIntValue);
         Assert.Equal(30, Life(boss).CurrentHitPoints);
         Assert.False(brain.isRunning || brain.isPaused);
-        Assert.Equal(new[] { "BossSpawned", "BossSpawned" }, heard);
+        Assert.Equal(new[] { "BossSpawned", "BossSpawned", "BossSpawned" }, heard);
     }
 
     [Theory]
