@@ -65,6 +65,7 @@ public class InfoDisplay : MonoBehaviour
     {
         this.targetPos = targetPosition;
         this.isShowing = true;
+        this.isHiding = false;
         this.srcPos = srcArea.transform.position;
         this.transTime = 0f;
     }
@@ -82,6 +83,8 @@ public class InfoDisplay : MonoBehaviour
         // Hiding starts from wherever the panel is now, not from the original target.
         this.targetPos = this.transform.position;
         this.isHiding = true;
+        this.isShowing = false;
+        this.transTime = 0f;
         blocker.transform.localPosition = new Vector3(0f, 0f, 0f);
     }
 }

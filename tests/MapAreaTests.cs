@@ -4,7 +4,7 @@ using Xunit;
 public class MapAreaTests : GameTest
 {
     [Fact]
-    public void OpenAreaGrowsTheInfoDisplayToTheScreenCentreAndHideShrinksItBack()
+    public void OpenAreaGrowsTheInfoDisplayToTheScreenCentreAndHideShrinksItBackEvenMidShow()
     {
         Screen.width = 1080;
         Screen.height = 1920;
@@ -35,5 +35,12 @@ public class MapAreaTests : GameTest
         Host.Seconds(1.1f);
         Assert.Equal(area.transform.position, info.transform.position);
         Assert.Equal(1000f, blocker.transform.localPosition.y);
+
+        map.OpenArea(area);
+        Host.Seconds(1f);
+        info.Hide();
+        Host.Seconds(1.1f);
+        Kit.Near(3, -2, info);
+        Assert.InRange(info.transform.localScale.x, 0f, 0.01f);
     }
 }
