@@ -58,21 +58,23 @@ public class WeaponController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// angle is written into linear, random and sine-wave shots before firing. Other shot types
-	/// keep their own angle.
+	/// angle, when given (not the default 999), is written into linear, random and sine-wave shots
+	/// before firing. Other shot types keep their own angle.
 	/// </summary>
 	public void StartShootWeapon(int slot, List<Transform> weaponNodes, float angle = 999f){
 		Debug.Log ("StartShootWeapon");
 		var shotList = weaponList [(currentSet * weaponsPerSet) + slot].ubhCtrl._ShotList;
-		foreach (var shotInfo in shotList) {
-			if (shotInfo._ShotObj is UbhLinearShot) {
-				(shotInfo._ShotObj as UbhLinearShot)._Angle = angle;
-			}
-			if (shotInfo._ShotObj is UbhRandomShot) {
-				(shotInfo._ShotObj as UbhRandomShot)._RandomCenterAngle = angle;
-			}
-			if (shotInfo._ShotObj is UbhSinWaveBulletNwayShot) {
-				(shotInfo._ShotObj as UbhSinWaveBulletNwayShot)._CenterAngle = angle;
+		if (angle != 999f) {
+			foreach (var shotInfo in shotList) {
+				if (shotInfo._ShotObj is UbhLinearShot) {
+					(shotInfo._ShotObj as UbhLinearShot)._Angle = angle;
+				}
+				if (shotInfo._ShotObj is UbhRandomShot) {
+					(shotInfo._ShotObj as UbhRandomShot)._RandomCenterAngle = angle;
+				}
+				if (shotInfo._ShotObj is UbhSinWaveBulletNwayShot) {
+					(shotInfo._ShotObj as UbhSinWaveBulletNwayShot)._CenterAngle = angle;
+				}
 			}
 		}
 
@@ -151,7 +153,7 @@ public class WeaponController : MonoBehaviour {
 		// After the Add, IsShooting includes the new weapon. With a single weapon, it reflects
 		// only that weapon.
 		if (IsShooting && weaponList.Count == 1) {
-			StartShootWeapon (0);
+			weaponList [0].StartShooting ();
 		}
 	}
 

@@ -60,6 +60,11 @@ public class WeaponTests : GameTest
         Add<DemoShootButton>(controller.gameObject, ("controller", controller)).ShootOne();
         controller.EndShootWeaponAt(3);
         Assert.Equal(new[] { 3 }, Shooting(controller));
+        // The node overload writes only an angle it is given into the set's shots.
+        controller.StartShootWeapon(1, new List<Transform>());
+        Assert.Equal(180f, ((UbhLinearShot)Shot(controller, 4))._Angle);
+        controller.StartShootWeapon(1, new List<Transform>(), 90f);
+        Assert.Equal(90f, ((UbhLinearShot)Shot(controller, 4))._Angle);
     }
 
     [Fact]
