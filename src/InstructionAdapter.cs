@@ -78,7 +78,7 @@ public class InstructionAdapter : MonoBehaviour, ICgkEventReceiver {
 
         // While a timed popup is up, the hint is skipped and left untriggered, so a later event
         // can show it again.
-        if (!ElnovexSingleton<Elnovex.GoodPopupManager>.instance.HasTimedPopup )
+        if (!instruction.IsTriggered && !ElnovexSingleton<Elnovex.GoodPopupManager>.instance.HasTimedPopup )
         {
             PopupCore.instance.ShowInstructionNotification( instruction.instruction, instruction.duration );
             instruction.IsTriggered = true;

@@ -14,11 +14,15 @@ public class RunTimePoolDemo : MonoBehaviour
     }
 
     /// <summary>
-    /// Also runs in edit mode, so each enable adds another pool entry for the prefab.
+    /// Also runs in edit mode, so it adds a pool entry only when the prefab has none yet.
     /// </summary>
     void OnEnable()
     {
         var itemList = PoolBoss.Instance.poolItems;
+        if (itemList.Exists(item => item.prefabTransform == this.prefab))
+        {
+            return;
+        }
 
         var newPoolItem = new PoolBossItem();
 
