@@ -64,17 +64,15 @@ public class WeaponController : MonoBehaviour {
 	public void StartShootWeapon(int slot, List<Transform> weaponNodes, float angle = 999f){
 		Debug.Log ("StartShootWeapon");
 		var shotList = weaponList [(currentSet * weaponsPerSet) + slot].ubhCtrl._ShotList;
-		if (angle != 999f) {
-			foreach (var shotInfo in shotList) {
-				if (shotInfo._ShotObj is UbhLinearShot) {
-					(shotInfo._ShotObj as UbhLinearShot)._Angle = angle;
-				}
-				if (shotInfo._ShotObj is UbhRandomShot) {
-					(shotInfo._ShotObj as UbhRandomShot)._RandomCenterAngle = angle;
-				}
-				if (shotInfo._ShotObj is UbhSinWaveBulletNwayShot) {
-					(shotInfo._ShotObj as UbhSinWaveBulletNwayShot)._CenterAngle = angle;
-				}
+		foreach (var shotInfo in shotList) {
+			if (angle != 999f && shotInfo._ShotObj is UbhLinearShot) {
+				(shotInfo._ShotObj as UbhLinearShot)._Angle = angle;
+			}
+			if (angle != 999f && shotInfo._ShotObj is UbhRandomShot) {
+				(shotInfo._ShotObj as UbhRandomShot)._RandomCenterAngle = angle;
+			}
+			if (angle != 999f && shotInfo._ShotObj is UbhSinWaveBulletNwayShot) {
+				(shotInfo._ShotObj as UbhSinWaveBulletNwayShot)._CenterAngle = angle;
 			}
 		}
 
