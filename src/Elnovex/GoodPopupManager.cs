@@ -728,6 +728,7 @@ namespace Elnovex
 
             currentPopup = null;
             currentInput = null;
+            isHiding = false;
             
             // Enable control on the current scene
             MadLevelEnabled(true);
