@@ -17,8 +17,8 @@ namespace NodeCanvas.Tasks.V5Cinematic
         protected override void OnExecute()
         {
             var spawner = bossSpawner.value.GetComponent<PlayerSpawnerExtended>();
-            var bossTransform = spawner._player.GetComponent<CameraAdapter>();
-            bossTransform.FocusCamera();
+            var cameraAdapter = spawner._player.GetComponent<CameraAdapter>();
+            cameraAdapter.FocusCamera();
             EndAction();
         }
     }
