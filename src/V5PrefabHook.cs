@@ -102,8 +102,7 @@ public class V5PrefabHook : MonoBehaviour
         {
             foreach (GameObject gameObj in inspectingList)
             {
-                V5Enemies enemies = gameObj.GetComponent<V5Enemies>();
-                enemies.AddPath(selectedItem.prefab);
+                gameObj.GetComponent<V5Enemies>().AddPath(selectedItem.prefab);
             }
             if (pathSample != null)
             {
@@ -570,8 +569,7 @@ public class V5PrefabHook : MonoBehaviour
         allKeys.Sort();
         Vector3 minPos = dict[allKeys[0]];
         Vector3 maxPos = dict[allKeys[allKeys.Count - 1]];
-        Vector3 centerPos = (minPos + maxPos) * 0.5f;
-        return centerPos;
+        return (minPos + maxPos) * 0.5f;
     }
 
 }

@@ -23,8 +23,7 @@ public class V5Sector : MonoBehaviour {
     {
         get
         {
-            List<V5Enemies> list = GetComponentsInChildren<V5Enemies>().ToList();
-            return list;
+            return GetComponentsInChildren<V5Enemies>().ToList();
         }
 
     }
