@@ -462,7 +462,7 @@ public class V5PrefabHook : MonoBehaviour
         if (button == 0)
         { OnMouseDownLeftClick(); }
         if (button == 1)
-        { OnMouseDownRightClick();; }
+        { OnMouseDownRightClick(); }
         if (button == 2)
         { OnMouseDownMiddleClick(); }
     }
