@@ -56,8 +56,7 @@ public class CharacterSpawnerAdapter : MonoBehaviour
     public static CharacterSpawnerAdapter GetCharacterWithTag(string tag)
     {
         // Throws if no object has the tag or the object lacks this component.
-        CharacterSpawnerAdapter spawner = GameObject.FindGameObjectWithTag(tag).GetComponent<CharacterSpawnerAdapter>();
-        return spawner;
+        return GameObject.FindGameObjectWithTag(tag).GetComponent<CharacterSpawnerAdapter>();
     }
 
     void Start()

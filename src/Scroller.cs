@@ -205,7 +205,7 @@ public class Scroller : MonoBehaviour {
     [Inspector]
     public void PushCenter()
     {
-        Transform t = runs[currentRun].Pop();
+        runs[currentRun].Pop();
     }
 
     [Inspector]

@@ -53,7 +53,7 @@ public class Sector : MonoBehaviour {
     {
         // Kills tweens and drops listeners before pooling, so a reused sector starts with no old
         // motion or handlers.
-        var killedCount = transform.DOKill();
+        transform.DOKill();
         OnVisible = null;
         OnInvisible = null;
 

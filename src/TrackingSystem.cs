@@ -22,7 +22,6 @@ public class TrackingSystem : MonoBehaviour
             // The offset is expressed in the target's local axes, so the target's rotation changes
             // the angle.
             relative = m_target.transform.InverseTransformDirection( relative );      
-            Vector3 forward = transform.forward;
             
 
             // Atan2(x, y) measures from the up axis; a target straight up gives 0, straight right
