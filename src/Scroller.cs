@@ -233,8 +233,8 @@ public class Scroller : MonoBehaviour {
             position = new Vector3( 0, Mathf.Max( sector.End, position.y ) );
         }
 
-        Transform instance = PoolBoss.SpawnInPool(t, position, transform.rotation);
-        var s = instance.GetComponent<Sector>();
+        Transform spawned = PoolBoss.SpawnInPool(t, position, transform.rotation);
+        var s = spawned.GetComponent<Sector>();
         activeSectors.Add(s);
         // Removing first keeps one handler per event on a sector.
         s.OnVisible -= OnSectorVisible;
@@ -247,11 +247,11 @@ public class Scroller : MonoBehaviour {
         if (!isPaused)
         {
             // Speed-based, so speed is units per second, moving linearly toward y = -50.
-            instance
+            spawned
                 .DOMoveY( -50, speed )
                 .SetSpeedBased()
                 .SetEase(Ease.Linear);
-            instance.DOPlay();
+            spawned.DOPlay();
         }
     }
 }
