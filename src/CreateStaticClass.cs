@@ -9,7 +9,7 @@ public static class CreateStaticClass
 	public static void InstanstiatePrefab(string prefabName)
 	{
 		GameObject prefab = Resources.Load (prefabName) as GameObject;
-		GameObject instance = (GameObject)GameObject.Instantiate (prefab);
+		GameObject instance = GameObject.Instantiate (prefab);
 		// Renaming the instance to the prefab name drops Unity's "(Clone)" suffix, so it can be
 		// found by that name.
 		instance.name = prefabName;

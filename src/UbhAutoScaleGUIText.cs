@@ -14,8 +14,8 @@ public class UbhAutoScaleGUIText : MonoBehaviour {
 	void Update () {
 		// Scales the font by the shorter axis against a 600x450 base; e.g. a landscape height of
 		// 900 doubles it.
-		float widthRate = (float)Screen.width / 600.0f;
-		float heightRate = (float)Screen.height / 450.0f;
+		float widthRate = Screen.width / 600.0f;
+		float heightRate = Screen.height / 450.0f;
 
 		float fontScale = ( Screen.height < Screen.width) ? heightRate : widthRate;
 

@@ -14,7 +14,7 @@ public class UbhBackground : UbhMonoBehaviour {
 		// Scale is twice the viewport's top-right world point, e.g. (5, 3) gives 10 by 6.
 		if (ubhManager != null && ubhManager._ScaleToFit) {
 			Vector2 scale = Camera.main.ViewportToWorldPoint(
-				new Vector2((float)1.0f, (float)1.0f));
+				new Vector2(1.0f, 1.0f));
 			Vector2 bgScale = scale * 2.0f;
 			transform.localScale = bgScale;
 		}
