@@ -326,8 +326,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, string method, object[] args)
         {
-            object r = null;
-            if (!Call(owner, method, args, out r) || !(r is IEnumerator e))
+            if (!Call(owner, method, args, out object r) || !(r is IEnumerator e))
             {
                 Debug.LogError("Coroutine '" + method + "' couldn't be started!");
                 return null;

@@ -60,7 +60,7 @@ namespace UnityEngine
             }
             if (wait)
             {
-                Task.WaitAny(pending.Select(w => (Task)w.task).ToArray(), (int)(Host.FrameStep * 1000));
+                Task.WaitAny(pending.Select(w => w.task).ToArray(), (int)(Host.FrameStep * 1000));
             }
             foreach (WWW w in pending.Where(w => w.task.IsCompleted).ToArray())
             {
