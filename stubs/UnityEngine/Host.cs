@@ -430,8 +430,8 @@ namespace UnityEngine
     public static class Time
     {
         internal static double scaled, unscaled;
-        public static float deltaTime { get; internal set; } = 1f / 60f;
-        public static float unscaledDeltaTime { get; internal set; } = 1f / 60f;
+        public static float deltaTime { get; internal set; } = Host.FrameStep;
+        public static float unscaledDeltaTime { get; internal set; } = Host.FrameStep;
         public static float time => (float)scaled;
         public static float realtimeSinceStartup => (float)unscaled;
         public static float timeScale { get; set; } = 1;
