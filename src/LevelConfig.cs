@@ -49,45 +49,42 @@ public class LevelConfig : ScriptableObject
                 }
 
                 List<PoolBossItem> poolItems = PoolBoss.Instance.poolItems;
-                PoolBossItem pbi = new PoolBossItem();
+                PoolBossItem sectorItem = new PoolBossItem();
 
                 // Each prefab preloads one instance and may grow beyond that, up to a hard limit
                 // of 5.
-                pbi.instancesToPreload = 1;
-                pbi.isExpanded = true;
-                pbi.allowInstantiateMore = true;
-                pbi.logMessages = false;
-                pbi.prefabTransform = prefab;
-                pbi.itemHardLimit = 5;
-                pbi.categoryName = "sectors";
+                sectorItem.instancesToPreload = 1;
+                sectorItem.isExpanded = true;
+                sectorItem.allowInstantiateMore = true;
+                sectorItem.logMessages = false;
+                sectorItem.prefabTransform = prefab;
+                sectorItem.itemHardLimit = 5;
+                sectorItem.categoryName = "sectors";
 
-                poolItems.Add(pbi);
+                poolItems.Add(sectorItem);
                 assignedMainPrefabs.Add(prefab);
 
                 // Setup paths
-                WaveTriggeredSpawnerListener[] wtsList = prefab.GetComponentsInChildren<WaveTriggeredSpawnerListener>();
-                foreach (WaveTriggeredSpawnerListener wts in wtsList)
+                WaveTriggeredSpawnerListener[] spawnerListeners = prefab.GetComponentsInChildren<WaveTriggeredSpawnerListener>();
+                foreach (WaveTriggeredSpawnerListener spawnerListener in spawnerListeners)
                 {
-                    if (assignedPrefabs.Contains(wts.pathPrefab))
+                    if (assignedPrefabs.Contains(spawnerListener.pathPrefab))
                     {
                         continue;
                     }
 
-                    // This is the same pool list as poolItems, with these entries filed under the
-                    // paths category.
-                    List<PoolBossItem> poolItems2 = PoolBoss.Instance.poolItems;
-                    PoolBossItem pbi2 = new PoolBossItem();
+                    PoolBossItem pathItem = new PoolBossItem();
 
-                    pbi2.instancesToPreload = 1;
-                    pbi2.isExpanded = true;
-                    pbi2.allowInstantiateMore = true;
-                    pbi2.logMessages = false;
-                    pbi2.prefabTransform = wts.pathPrefab;
-                    pbi2.itemHardLimit = 5;
-                    pbi2.categoryName = "paths";
+                    pathItem.instancesToPreload = 1;
+                    pathItem.isExpanded = true;
+                    pathItem.allowInstantiateMore = true;
+                    pathItem.logMessages = false;
+                    pathItem.prefabTransform = spawnerListener.pathPrefab;
+                    pathItem.itemHardLimit = 5;
+                    pathItem.categoryName = "paths";
 
-                    poolItems2.Add(pbi2);
-                    assignedPrefabs.Add(wts.pathPrefab);
+                    poolItems.Add(pathItem);
+                    assignedPrefabs.Add(spawnerListener.pathPrefab);
                 }
             }
         }
