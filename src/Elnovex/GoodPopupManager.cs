@@ -822,18 +822,18 @@ namespace Elnovex
                 return;
             }
 
-            GoodPopupTimed notication = PrepareTimed(prefab);
-            notication.BodyText = text;
+            GoodPopupTimed notification = PrepareTimed(prefab);
+            notification.BodyText = text;
 
             // The cast assumes the prefab is a GoodPopupNotification whenever a sprite name is
             // given.
             if (spriteName != string.Empty)
             {
-                GoodPopupNotification notif = notication as GoodPopupNotification;
+                GoodPopupNotification notif = notification as GoodPopupNotification;
                 notif.IconSpriteName = spriteName;
             }
 
-            ShowNotification(notication);
+            ShowNotification(notification);
 
             //Disable control on the current scene
             MadLevelEnabled(false);
@@ -1254,15 +1254,15 @@ namespace Elnovex
             // throws on the null access and is simply left alone.
             try
             {
-                MadPanel mp = FindObjectOfType<MadPanel>();
+                MadPanel madPanel = FindObjectOfType<MadPanel>();
 
                 // If MadPanel exists but the drag component does not, the panel changes and the
                 // drag stays as it was.
-                mp.ignoreInput = !isEnabled;
+                madPanel.ignoreInput = !isEnabled;
 
-                MadDragStopDraggable msd = FindObjectOfType<MadDragStopDraggable>();
+                MadDragStopDraggable dragStopper = FindObjectOfType<MadDragStopDraggable>();
 
-                msd.enabled = isEnabled;
+                dragStopper.enabled = isEnabled;
             }
             catch
             {
