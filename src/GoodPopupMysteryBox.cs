@@ -99,7 +99,7 @@ public class GoodPopupMysteryBox : GoodPopupWindow
     {
         DarkTonic.MasterAudio.MasterAudio.PlaySoundAndForget("ButtonClick");
 
-        StagePopupAdapter popupAdapter = GameObject.FindObjectOfType<StagePopupAdapter>() as StagePopupAdapter;
+        StagePopupAdapter popupAdapter = GameObject.FindObjectOfType<StagePopupAdapter>();
 
         // 0 restarts the stage and closes the popup, 1 unloads every scene; any other value does
         // nothing. Assumes a StagePopupAdapter exists in the scene.

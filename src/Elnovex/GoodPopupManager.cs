@@ -360,8 +360,6 @@ namespace Elnovex
             GoodPopupWindow popup = PreparePopupWindow(prefabString, titleText, bodyText, buttonCallbackMethod);
             // Buttons must hold at least as many entries as this overload fills, or indexing
             // throws.
-            List<UIButton> currentButtons = popup.Buttons;
-
             AddButton(popup.Buttons[0], 0, button1Text);
 
             ShowPopup();
@@ -395,7 +393,6 @@ namespace Elnovex
             }
 
             GoodPopupWindow popup = PreparePopupWindow(prefabString, titleText, bodyText, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
             AddButton(popup.Buttons[1], 1, button2Text);
@@ -433,7 +430,6 @@ namespace Elnovex
             }
 
             GoodPopupWindow popup = PreparePopupWindow(prefabString, titleText, bodyText, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
             AddButton(popup.Buttons[1], 1, button2Text);
@@ -496,7 +492,6 @@ namespace Elnovex
 
             // Shows no decors, so lastPopupName stays unset and no OnPopupEnded follows.
             GoodPopupWindow popup = PreparePopup("error-popup", text, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
 
@@ -534,7 +529,6 @@ namespace Elnovex
             // The string callback goes to inputCallbackMethod only because PreparePopup checks the
             // delegate type; no button callback is set.
             GoodPopupWindow popup = PreparePopup("input-popup", text, inputCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
 
@@ -576,7 +570,6 @@ namespace Elnovex
             }
 
             GoodPopupWindow popup = PreparePopup("Register-Popup", bodyText, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
 
@@ -613,7 +606,6 @@ namespace Elnovex
             }
 
             GoodPopupWindow popup = PreparePopupWindow("MysteryBox-Popup", titleText, bodyText, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             // Bound to ButtonPressedMysteryBox, which never hides the popup, so the box stays up
             // through its reward animations.
@@ -659,7 +651,6 @@ namespace Elnovex
             }
 
             GoodPopupWindow popup = PreparePopup("Verify-Popup", bodyText, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
             AddButton(popup.Buttons[1], 1, button2Text);
@@ -762,7 +753,6 @@ namespace Elnovex
             GoodPopupWindow popup = PreparePopup("confirmation-popup", text, buttonCallbackMethod);
             // PreparePopup sets only the body, so the title is set here.
             popup.TitleText = title;
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, button1Text);
             AddButton(popup.Buttons[1], 1, button2Text);
@@ -792,7 +782,6 @@ namespace Elnovex
             // The toggle callback parameter is never stored or wired; only the two buttons are
             // bound.
             GoodPopupWindow popup = PreparePopup("settings-Popup", string.Empty, buttonCallbackMethod);
-            List<UIButton> currentButtons = popup.Buttons;
 
             AddButton(popup.Buttons[0], 0, string.Empty);
             AddButton(popup.Buttons[1], 1, string.Empty);
