@@ -247,15 +247,15 @@ public class PlayerData
         // Only group 0 and only entries of type Level count. Names must be "Level" followed by a
         // number, or int.Parse throws. If Level3 is the first locked level, this returns 3; with
         // five levels and none locked, it returns 6.
-        List<MadLevelManager.MadLevelConfiguration.Level> lockedLevels = MadLevelConfiguration.GetActive().groups[0].GetLevels().FindAll((MadLevelManager.MadLevelConfiguration.Level x) => { return x.type == MadLevel.Type.Level; });
-        int levelIndex = lockedLevels.Count + 1;
+        List<MadLevelManager.MadLevelConfiguration.Level> levels = MadLevelConfiguration.GetActive().groups[0].GetLevels().FindAll((MadLevelManager.MadLevelConfiguration.Level x) => { return x.type == MadLevel.Type.Level; });
+        int levelIndex = levels.Count + 1;
 
-        for (int i = 0; i < lockedLevels.Count; i++)
+        for (int i = 0; i < levels.Count; i++)
         {
-            Debug.Log("Level: " + lockedLevels[i].name);
-            if (MadLevelProfile.IsLocked(lockedLevels[i].name))
+            Debug.Log("Level: " + levels[i].name);
+            if (MadLevelProfile.IsLocked(levels[i].name))
             {
-                levelIndex = int.Parse(lockedLevels[i].name.Replace("Level", string.Empty));
+                levelIndex = int.Parse(levels[i].name.Replace("Level", string.Empty));
                 break;
             }
         }
@@ -270,13 +270,13 @@ public class PlayerData
     public static void ImportProfile(int firstLockedLevel)
     {
         Debug.Log("ImportProfile: " + firstLockedLevel);
-        List<MadLevelManager.MadLevelConfiguration.Level> lockedLevels = MadLevelConfiguration.GetActive().groups[0].GetLevels().FindAll((MadLevelManager.MadLevelConfiguration.Level x) => { return x.type == MadLevel.Type.Level; });
-        for (int i = 0; i < lockedLevels.Count; i++)
+        List<MadLevelManager.MadLevelConfiguration.Level> levels = MadLevelConfiguration.GetActive().groups[0].GetLevels().FindAll((MadLevelManager.MadLevelConfiguration.Level x) => { return x.type == MadLevel.Type.Level; });
+        for (int i = 0; i < levels.Count; i++)
         {
             // With firstLockedLevel 3, index 0 (Level1) is open and completed, index 1 is open,
             // and index 2 onward is locked. A value of 1 locks every level.
-            MadLevelProfile.SetLocked(lockedLevels[i].name, (i + 1 > firstLockedLevel - 1));
-            MadLevelProfile.SetCompleted(lockedLevels[i].name, (i + 2 < firstLockedLevel));
+            MadLevelProfile.SetLocked(levels[i].name, (i + 1 > firstLockedLevel - 1));
+            MadLevelProfile.SetCompleted(levels[i].name, (i + 2 < firstLockedLevel));
         }
     }
 
