@@ -224,13 +224,12 @@ public class V5MapController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// index is a comma-separated list of boss names. Each name that matches overwrites the sprite
+	/// bossNames is a comma-separated list of boss names. Each name that matches overwrites the sprite
 	/// and label, so the last match wins. Names with no match leave fight unchanged.
 	/// </summary>
-	public void ChangeSprite (string index)
+	public void ChangeSprite (string bossNames)
 	{
-		string lvl = index;
-		string[] bossArray = lvl.Split (',');
+		string[] bossArray = bossNames.Split (',');
 		foreach (string boss in bossArray) {
 			for (var i = 0; i < this.boss.boss.Length; i++) {
 				if (boss == this.boss.boss [i].bossName) {
