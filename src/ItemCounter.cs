@@ -14,13 +14,13 @@ public class ItemCounter : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Turns off whichever toggle is active in group 0; when none is active, temp is null and
+    /// Turns off whichever toggle is active in group 0; when none is active, activeToggle is null and
     /// setting value throws.
     /// </summary>
     public void CurrentItemIndicator()
     {
-        UIToggle temp;
-        temp = UIToggle.GetActiveToggle(0);
-        temp.value = false;
+        UIToggle activeToggle;
+        activeToggle = UIToggle.GetActiveToggle(0);
+        activeToggle.value = false;
     }
 }
